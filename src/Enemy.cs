@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Constants;
 
 /// <summary>
 /// Enemy that moves along a Curvy spline from TF 0 toward TF 1. It is reused from ENEMIES_POOL, so
@@ -153,7 +152,7 @@ public class Enemy : ActorMonoBehaviour {
 	
 	public void VisualFreeze () {
 		try {
-			spriteRenderer.color = Constants.Constants.CYNE_COLOR;
+			spriteRenderer.color = Constants.CYNE_COLOR;
 		} catch(System.NullReferenceException) {
 			throw;
 		}
@@ -161,7 +160,7 @@ public class Enemy : ActorMonoBehaviour {
 	
 	public void VisualUnFreeze () {
 		try {
-			spriteRenderer.color = Constants.Constants.WHITE_COLOR;
+			spriteRenderer.color = Constants.WHITE_COLOR;
 		} catch(System.NullReferenceException) {
 			throw;
 		}
@@ -256,11 +255,11 @@ public class Enemy : ActorMonoBehaviour {
 		// The first burn tick comes after one interval. A level outside 0 to 2 shows the particles
 		// but does no damage.
 		switch (flameUpgradeLevel) {
-			case 0: InvokeRepeating ("ReduceHealth", Constants.Constants.FLAME_POST_FIRE_RATE_UP1, Constants.Constants.FLAME_POST_FIRE_RATE_UP1);
+			case 0: InvokeRepeating ("ReduceHealth", Constants.FLAME_POST_FIRE_RATE_UP1, Constants.FLAME_POST_FIRE_RATE_UP1);
 				break;
-			case 1: InvokeRepeating ("ReduceHealth", Constants.Constants.FLAME_POST_FIRE_RATE_UP2, Constants.Constants.FLAME_POST_FIRE_RATE_UP2);
+			case 1: InvokeRepeating ("ReduceHealth", Constants.FLAME_POST_FIRE_RATE_UP2, Constants.FLAME_POST_FIRE_RATE_UP2);
 				break;
-			case 2: InvokeRepeating ("ReduceHealth", Constants.Constants.FLAME_POST_FIRE_RATE_UP3, Constants.Constants.FLAME_POST_FIRE_RATE_UP3);
+			case 2: InvokeRepeating ("ReduceHealth", Constants.FLAME_POST_FIRE_RATE_UP3, Constants.FLAME_POST_FIRE_RATE_UP3);
 				break;
 		}
 	}
@@ -284,11 +283,11 @@ public class Enemy : ActorMonoBehaviour {
 		// those ticks.
 		if (!Singleton<GameManager>.Instance.isCurrentWaveIsPaused) {
 			switch (flameUpgradeLevel) {
-				case 0: thisActorHealth.SetHealth (thisActorHealth.health - Constants.Constants.FLAME_POST_FIRE_DAMAGE_UP1);
+				case 0: thisActorHealth.SetHealth (thisActorHealth.health - Constants.FLAME_POST_FIRE_DAMAGE_UP1);
 					break;
-				case 1: thisActorHealth.SetHealth (thisActorHealth.health - Constants.Constants.FLAME_POST_FIRE_DAMAGE_UP2);
+				case 1: thisActorHealth.SetHealth (thisActorHealth.health - Constants.FLAME_POST_FIRE_DAMAGE_UP2);
 					break;
-				case 2: thisActorHealth.SetHealth (thisActorHealth.health - Constants.Constants.FLAME_POST_FIRE_DAMAGE_UP3);
+				case 2: thisActorHealth.SetHealth (thisActorHealth.health - Constants.FLAME_POST_FIRE_DAMAGE_UP3);
 					break;
 			}
 		}
@@ -397,7 +396,7 @@ public class Enemy : ActorMonoBehaviour {
 				firingTime = Time.time + fireRate;
 				int nextTargetIndex = Random.Range (0, collider2d.Length);
 				
-				bulletClone = PathologicalGames.PoolManager.Pools[Constants.Constants.BULLETS_POOL].Spawn(bulletPrefab.transform, thisTransform.position, thisTransform.rotation) as Transform;
+				bulletClone = PathologicalGames.PoolManager.Pools[Constants.BULLETS_POOL].Spawn(bulletPrefab.transform, thisTransform.position, thisTransform.rotation) as Transform;
 				bulletRef = bulletClone.GetComponent<Bullet>();
 				bulletRef.damagePower = damagePower;
 				bulletRef.target = collider2d[nextTargetIndex].transform;
@@ -430,44 +429,44 @@ public class Enemy : ActorMonoBehaviour {
 	private void DestroyEnemy () {
 		// The guard makes the destroy event and the despawn happen once, even if both arrival and
 		// a blast request it.
-		if (PathologicalGames.PoolManager.Pools[Constants.Constants.ENEMIES_POOL].IsSpawned(thisTransform)) {
+		if (PathologicalGames.PoolManager.Pools[Constants.ENEMIES_POOL].IsSpawned(thisTransform)) {
 			StopCoroutine ("CheckForStopEnemy");
 			GameEvents.RaiseOnEnemyDestroy (thisTransform, alienName);
-			PathologicalGames.PoolManager.Pools[Constants.Constants.ENEMIES_POOL].Despawn(transform);
+			PathologicalGames.PoolManager.Pools[Constants.ENEMIES_POOL].Despawn(transform);
 		}
 	}
 	
 	private void SetInitialHealth () {
 		switch (alienName) {
-			case AlienName.Alien1: thisActorHealth.SetInitilaHealth (Constants.Constants.ALIEN1_HEALTH);
+			case AlienName.Alien1: thisActorHealth.SetInitilaHealth (Constants.ALIEN1_HEALTH);
 				break;
-			case AlienName.Alien2: thisActorHealth.SetInitilaHealth (Constants.Constants.ALIEN2_HEALTH);
+			case AlienName.Alien2: thisActorHealth.SetInitilaHealth (Constants.ALIEN2_HEALTH);
 				break;
-			case AlienName.Alien3: thisActorHealth.SetInitilaHealth (Constants.Constants.ALIEN3_HEALTH);
+			case AlienName.Alien3: thisActorHealth.SetInitilaHealth (Constants.ALIEN3_HEALTH);
 				break;
-			case AlienName.Alien4: thisActorHealth.SetInitilaHealth (Constants.Constants.ALIEN4_HEALTH);
+			case AlienName.Alien4: thisActorHealth.SetInitilaHealth (Constants.ALIEN4_HEALTH);
 				break;
-			case AlienName.Alien5: thisActorHealth.SetInitilaHealth (Constants.Constants.ALIEN5_HEALTH);
+			case AlienName.Alien5: thisActorHealth.SetInitilaHealth (Constants.ALIEN5_HEALTH);
 				break;
-			case AlienName.Alien6: thisActorHealth.SetInitilaHealth (Constants.Constants.ALIEN6_HEALTH);
+			case AlienName.Alien6: thisActorHealth.SetInitilaHealth (Constants.ALIEN6_HEALTH);
 				break;
-			case AlienName.Alien7: thisActorHealth.SetInitilaHealth (Constants.Constants.ALIEN7_HEALTH);
+			case AlienName.Alien7: thisActorHealth.SetInitilaHealth (Constants.ALIEN7_HEALTH);
 				break;
-			case AlienName.Alien8: thisActorHealth.SetInitilaHealth (Constants.Constants.ALIEN8_HEALTH);
+			case AlienName.Alien8: thisActorHealth.SetInitilaHealth (Constants.ALIEN8_HEALTH);
 				break;
-			case AlienName.Alien9: thisActorHealth.SetInitilaHealth (Constants.Constants.ALIEN9_HEALTH);
+			case AlienName.Alien9: thisActorHealth.SetInitilaHealth (Constants.ALIEN9_HEALTH);
 				break;
-			case AlienName.Alien10: thisActorHealth.SetInitilaHealth (Constants.Constants.ALIEN10_HEALTH);
+			case AlienName.Alien10: thisActorHealth.SetInitilaHealth (Constants.ALIEN10_HEALTH);
 				break;
-			case AlienName.Alien11: thisActorHealth.SetInitilaHealth (Constants.Constants.ALIEN11_HEALTH);
+			case AlienName.Alien11: thisActorHealth.SetInitilaHealth (Constants.ALIEN11_HEALTH);
 				break;
-			case AlienName.Alien12: thisActorHealth.SetInitilaHealth (Constants.Constants.ALIEN12_HEALTH);
+			case AlienName.Alien12: thisActorHealth.SetInitilaHealth (Constants.ALIEN12_HEALTH);
 				break;
-			case AlienName.Alien13: thisActorHealth.SetInitilaHealth (Constants.Constants.ALIEN13_HEALTH);
+			case AlienName.Alien13: thisActorHealth.SetInitilaHealth (Constants.ALIEN13_HEALTH);
 				break;
-			case AlienName.Alien14: thisActorHealth.SetInitilaHealth (Constants.Constants.ALIEN14_HEALTH);
+			case AlienName.Alien14: thisActorHealth.SetInitilaHealth (Constants.ALIEN14_HEALTH);
 				break;
-			case AlienName.Alien15: thisActorHealth.SetInitilaHealth (Constants.Constants.ALIEN15_HEALTH);
+			case AlienName.Alien15: thisActorHealth.SetInitilaHealth (Constants.ALIEN15_HEALTH);
 				break;
 				
 			// An unlisted alien keeps whatever health it had before.
@@ -612,7 +611,7 @@ public class Enemy : ActorMonoBehaviour {
 				}
 				isRunning = false;
 				collider2D.enabled = false;
-				alienAnimator.SetTrigger (Constants.Constants.BLAST);
+				alienAnimator.SetTrigger (Constants.BLAST);
 				PlayDeathSound ();
 				if (IsInvoking ("ReduceHealth")) {
 					DisableFire ();

@@ -39,11 +39,27 @@ public class InGameTutorial : MonoBehaviour {
 	private void OnEnable() {
 		GameEvents.onWeaponTransist += OnWeaponTransist;
 		GameEvents.onWaveStateChange += OnWaveStateChange;
+		GameEvents.onWaveDefeted += OnWaveDefeted;
+		GameEvents.onHealthDamage += OnHealthDamage;
+		GameEvents.onGameOver += OnGameOver;
+		GameEvents.onRealWeaponTouch += OnRealWeaponTouch;
+		GameEvents.onGameSpeedChange += OnGameSpeedChange;
+		GameEvents.onPowerupViewActive += OnPowerViewActive;
+		GameEvents.onPowerActivate += OnPowerActivate;
+		GameEvents.onPowerDeactivate += OnPowerDeactivate;
 	}
 	
 	private void OnDisable() {
 		GameEvents.onWeaponTransist -= OnWeaponTransist;
 		GameEvents.onWaveStateChange -= OnWaveStateChange;
+		GameEvents.onWaveDefeted -= OnWaveDefeted;
+		GameEvents.onHealthDamage -= OnHealthDamage;
+		GameEvents.onGameOver -= OnGameOver;
+		GameEvents.onRealWeaponTouch -= OnRealWeaponTouch;
+		GameEvents.onGameSpeedChange -= OnGameSpeedChange;
+		GameEvents.onPowerupViewActive -= OnPowerViewActive;
+		GameEvents.onPowerActivate -= OnPowerActivate;
+		GameEvents.onPowerDeactivate -= OnPowerDeactivate;
 	}
 	
 	
@@ -812,7 +828,7 @@ public class InGameTutorial : MonoBehaviour {
 		Singleton<UIManager>.Instance.popUpView.ShowMessage("Awesome !!! \n Now you ready to defend alien attack", OnOk);
 		
 		// Untoggle the wobbling of speeder button if tutorial is not finished
-		UIInGameView inGameView = (UIInGameView)Singleton<UIManager>.Instance.inGameView;
+		InGameView inGameView = (InGameView)Singleton<UIManager>.Instance.inGameView;
 		// The speeder button is assumed to carry a ScaleWobble. The wobble is cleared only when it
 		// is running.
 		ScaleWobble speedWobble = inGameView.gameSpeederButton.GetComponent<ScaleWobble>();
@@ -831,7 +847,7 @@ public class InGameTutorial : MonoBehaviour {
 	void OnGameSpeedChange(GameSpeed gameSpeed) {
 		
 		// Untoggle the wobbling of speeder button
-		UIInGameView inGameView = (UIInGameView)Singleton<UIManager>.Instance.inGameView;
+		InGameView inGameView = (InGameView)Singleton<UIManager>.Instance.inGameView;
 		ScaleWobble speedWobble = inGameView.gameSpeederButton.GetComponent<ScaleWobble>();
 		if(speedWobble.isWobble) {
 			Singleton<UIManager>.Instance.inGameView.ToggleWobbleSpeedButton(false);

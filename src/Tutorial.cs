@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using TouchScript.Gestures;
 using UnityEngine;
 
 #region TUTORIAL_ACTION
@@ -28,6 +27,7 @@ public enum TutorialAction
     ShieldPowerDesc,
     BlastPowerDesc,
     BlastPowerInstructionMessage,
+    PinchZoomMessage,
     NONE
 }
 #endregion

@@ -1,13 +1,7 @@
 using UnityEngine;
-using TouchScript.Gestures;
 using System.Collections;
 using System;
-using TouchScript;
-using TouchScript.Examples;
-using TouchScript.Utils.Attributes;
 using TouchScript.Layers;
-using TouchScript.Hit;
-using ArabicSupport;
 
 public class TutorialSimple : MonoBehaviour 
 {

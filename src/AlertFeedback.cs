@@ -1,0 +1,7 @@
+/// <summary>
+/// The button a player pressed on an alert.
+/// </summary>
+public enum AlertFeedback {
+	Ok,
+	Cancel
+}

@@ -1,0 +1,82 @@
+// Replacement for the audio toolkit plug-in: AudioController, which plays named sounds and music as state (nothing is heard).
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class AudioController
+{
+	/// <summary>Seconds a sound plays before it ends by itself.</summary>
+	public static float soundLength = 1f;
+	/// <summary>IDs of sounds that loop until stopped (the host or SoundManager fills it).</summary>
+	public static readonly HashSet<string> loopingAudioIDs = new HashSet<string>();
+	/// <summary>Every sound and music playing now.</summary>
+	public static readonly List<AudioObject> playing = new List<AudioObject>();
+
+	private static readonly Dictionary<string, float> categoryVolumes = new Dictionary<string, float>();
+
+	static AudioController()
+	{
+		Engine.onReset += () => { playing.Clear(); categoryVolumes.Clear(); currentMusic = null; };
+	}
+
+	/// <summary>The music playing or paused; null when none.</summary>
+	public static AudioObject currentMusic { get; private set; }
+
+	public static AudioObject Play(string audioID)
+	{
+		return Create(audioID, loopingAudioIDs.Contains(audioID) ? -1f : Time.realtimeSinceStartup + soundLength);
+	}
+
+	/// <summary>Stops the music playing and starts this one, which plays until stopped.</summary>
+	public static AudioObject PlayMusic(string audioID)
+	{
+		StopMusic();
+		currentMusic = Create(audioID, -1f);
+		return currentMusic;
+	}
+
+	public static void PauseMusic()
+	{
+		if (currentMusic != null) currentMusic.isPaused = true;
+	}
+
+	public static void UnpauseMusic()
+	{
+		if (currentMusic != null) currentMusic.isPaused = false;
+	}
+
+	public static void StopMusic()
+	{
+		if (currentMusic != null) currentMusic.Stop();
+		currentMusic = null;
+	}
+
+	public static void SetCategoryVolume(string category, float volume)
+	{
+		categoryVolumes[category] = volume;
+	}
+
+	/// <summary>1 for a category never set.</summary>
+	public static float GetCategoryVolume(string category)
+	{
+		float volume;
+		return categoryVolumes.TryGetValue(category, out volume) ? volume : 1f;
+	}
+
+	/// <summary>True while a sound or music with this ID plays and is not paused.</summary>
+	public static bool IsPlaying(string audioID)
+	{
+		return playing.Exists(a => a != null && a.audioID == audioID && a.IsPlaying());
+	}
+
+	private static AudioObject Create(string audioID, float endTime)
+	{
+		GameObject go = new GameObject("AudioObject " + audioID);
+		Object.DontDestroyOnLoad(go);
+		AudioObject audio = go.AddComponent<AudioObject>();
+		audio.audioID = audioID;
+		audio.subItem = new AudioSubItem(audioID);
+		audio.endTime = endTime;
+		playing.Add(audio);
+		return audio;
+	}
+}

@@ -1,0 +1,27 @@
+// Stand-in for the Twitter service: login succeeds locally and posts are only counted; nothing leaves the machine.
+using UnityEngine;
+
+public class TwitterManager : Singleton<TwitterManager>
+{
+    // Readable state for the host and tests; the game itself listens to no Twitter result.
+    public bool isLoggedIn { get; private set; }
+    public int postCount { get; private set; }
+
+    public void Login()
+    {
+        isLoggedIn = true;
+    }
+
+    /// <summary>
+    /// Logs in first when needed, as the service would ask to.
+    /// </summary>
+    public void PostImage()
+    {
+        if (!isLoggedIn)
+        {
+            Login();
+        }
+        postCount++;
+        Debug.Log("Twitter: image post kept on this machine");
+    }
+}

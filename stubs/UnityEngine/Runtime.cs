@@ -1,0 +1,229 @@
+// Stand-in for the Unity engine: Time, Input, Screen, Application, PlayerPrefs, Debug, Gizmos and Random.
+// Host-facing: Application.persistentDataPath has a setter; Application.urlOpened is raised by OpenURL;
+// Screen.SetResolution sets Screen.width/height (1024x768 by default). Input is set through Engine.PressKey/SetTouch.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float time { get { return (float)Engine.time; } }
+        public static float deltaTime { get { return Engine.deltaTime; } }
+        public static float unscaledTime { get { return (float)Engine.unscaledTime; } }
+        public static float unscaledDeltaTime { get { return Engine.unscaledDeltaTime; } }
+        public static float realtimeSinceStartup { get { return (float)Engine.unscaledTime; } }
+        public static int frameCount { get { return Engine.frameCount; } }
+        public static float timeScale
+        {
+            get { return Engine.timeScale; }
+            set { Engine.timeScale = Math.Max(0f, value); }
+        }
+    }
+
+    public enum KeyCode
+    {
+        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        Delete = 127, UpArrow = 273, DownArrow, RightArrow, LeftArrow,
+        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
+        Mouse0 = 323, Mouse1, Mouse2
+    }
+
+    public static class Input
+    {
+        static readonly HashSet<KeyCode> queued = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
+        static bool held, heldNow, pendingDown, pendingUp, buttonDown, buttonUp;
+        static Vector3 position;
+
+        internal static void Press(KeyCode key) { queued.Add(key); }
+        internal static void SetTouch(bool isDown, Vector3 screenPosition)
+        {
+            position = screenPosition;
+            if (isDown && !held) pendingDown = true;
+            if (!isDown && held) pendingUp = true;
+            held = isDown;
+        }
+        internal static void BeginFrame()
+        {
+            down.Clear();
+            down.UnionWith(queued);
+            queued.Clear();
+            buttonDown = pendingDown;
+            buttonUp = pendingUp;
+            heldNow = held;
+            pendingDown = pendingUp = false;
+        }
+        internal static void EndFrame()
+        {
+            down.Clear();
+            buttonDown = buttonUp = false;
+        }
+        internal static void Clear()
+        {
+            queued.Clear();
+            down.Clear();
+            held = heldNow = pendingDown = pendingUp = buttonDown = buttonUp = false;
+            position = Vector3.zero;
+        }
+
+        public static bool GetKey(KeyCode key) { return down.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
+        public static bool GetMouseButton(int button) { return button == 0 && heldNow; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && buttonDown; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && buttonUp; }
+        public static Vector3 mousePosition { get { return position; } }
+    }
+
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+        public const int SystemSetting = -2;
+    }
+
+    public static class Screen
+    {
+        public static int width { get; private set; } = 1024;
+        public static int height { get; private set; } = 768;
+        public static int sleepTimeout = SleepTimeout.SystemSetting;
+        public static void SetResolution(int width, int height, bool fullscreen)
+        {
+            Screen.width = width;
+            Screen.height = height;
+        }
+    }
+
+    public static class Application
+    {
+        static string persistentPath = Path.Combine(Path.GetTempPath(), "UnityStandIn");
+
+        /// <summary>The save folder; the host sets it.</summary>
+        public static string persistentDataPath
+        {
+            get { return persistentPath; }
+            set { persistentPath = value; PlayerPrefs.ClearCache(); }
+        }
+        public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Data").Replace('\\', '/'); } }
+        public static int loadedLevel { get { return Engine.loadedLevel; } }
+
+        /// <summary>Raised by OpenURL with the address (nothing is opened).</summary>
+        public static event Action<string> urlOpened;
+
+        public static void LoadLevel(int index) { Engine.LoadLevel(index); }
+        public static AsyncOperation LoadLevelAsync(int index) { return Engine.LoadLevel(index); }
+        public static void OpenURL(string url)
+        {
+            Debug.Log("OpenURL: " + url);
+            if (urlOpened != null) urlOpened(url);
+        }
+        public static void Quit() { Engine.quitRequested = true; }
+    }
+
+    /// <summary>Kept in PlayerPrefs.json under Application.persistentDataPath, written on every change.</summary>
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, string> values;
+
+        static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
+        internal static void ClearCache() { values = null; }
+
+        static Dictionary<string, string> Values
+        {
+            get
+            {
+                if (values == null)
+                {
+                    values = new Dictionary<string, string>();
+                    try
+                    {
+                        if (File.Exists(FilePath))
+                            values = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)) ?? values;
+                    }
+                    catch (Exception e) { Debug.LogWarning("PlayerPrefs could not be read: " + e.Message); }
+                }
+                return values;
+            }
+        }
+
+        static void Set(string key, string value) { Values[key] = value; Save(); }
+        static string Get(string key, char kind)
+        {
+            string v;
+            return Values.TryGetValue(key, out v) && v.Length > 1 && v[0] == kind ? v.Substring(2) : null;
+        }
+
+        public static void SetInt(string key, int value) { Set(key, "i:" + value.ToString(CultureInfo.InvariantCulture)); }
+        public static void SetFloat(string key, float value) { Set(key, "f:" + value.ToString("R", CultureInfo.InvariantCulture)); }
+        public static void SetString(string key, string value) { Set(key, "s:" + value); }
+        public static int GetInt(string key, int defaultValue = 0)
+        {
+            var v = Get(key, 'i');
+            return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture);
+        }
+        public static float GetFloat(string key, float defaultValue = 0f)
+        {
+            var v = Get(key, 'f');
+            return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture);
+        }
+        public static string GetString(string key, string defaultValue = "") { return Get(key, 's') ?? defaultValue; }
+        public static bool HasKey(string key) { return Values.ContainsKey(key); }
+        public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
+        public static void DeleteAll() { Values.Clear(); Save(); }
+        public static void Save()
+        {
+            try
+            {
+                Directory.CreateDirectory(Application.persistentDataPath);
+                File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
+            }
+            catch (Exception e) { Debug.LogWarning("PlayerPrefs could not be written: " + e.Message); }
+        }
+    }
+
+    public static class Debug
+    {
+        static void Write(string prefix, object message)
+        {
+            if (Engine.log != null) Engine.log.WriteLine(prefix + (message == null ? "Null" : message.ToString()));
+        }
+        public static void Log(object message) { Write("", message); }
+        public static void Log(object message, Object context) { Write("", message); }
+        public static void LogWarning(object message) { Write("Warning: ", message); }
+        public static void LogWarning(object message, Object context) { Write("Warning: ", message); }
+        public static void LogError(object message) { Write("Error: ", message); }
+        public static void LogError(object message, Object context) { Write("Error: ", message); }
+        public static void LogException(Exception exception) { Engine.LogException(exception); }
+        public static void DrawRay(Vector3 start, Vector3 dir) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
+        public static void DrawLine(Vector3 start, Vector3 end) { }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
+    }
+
+    public static class Gizmos
+    {
+        public static Color color { get; set; }
+        public static void DrawWireSphere(Vector3 center, float radius) { }
+        public static void DrawSphere(Vector3 center, float radius) { }
+        public static void DrawLine(Vector3 from, Vector3 to) { }
+        public static void DrawWireCube(Vector3 center, Vector3 size) { }
+    }
+
+    public static class Random
+    {
+        static System.Random rng = new System.Random(12345);
+
+        /// <summary>Reseeds the generator (the engine starts and resets with seed 12345, so runs repeat).</summary>
+        public static int seed { set { rng = new System.Random(value); } }
+        public static float value { get { return (float)rng.NextDouble(); } }
+        public static int Range(int min, int max)
+        {
+            if (min == max) return min;
+            return min < max ? rng.Next(min, max) : max + 1 + rng.Next(0, min - max);
+        }
+        public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
+    }
+}
