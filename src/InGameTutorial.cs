@@ -670,7 +670,7 @@ public class InGameTutorial : MonoBehaviour {
 	/// </summary>
 	void SetSpeedToOneAndHide() {
 		Singleton<UIManager>.Instance.inGameView.HideSpeederButton();
-		GameEvents.RaiseOnGameSpeedChange(GameSpeed.FourX);
+		GameEvents.RaiseOnGameSpeedChange(GameSpeed.EightX);
 		Singleton<UIManager>.Instance.inGameView.SetSpeederButtonTo1X();
 	}
 	

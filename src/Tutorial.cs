@@ -518,7 +518,7 @@ public class Tutorial : MonoBehaviour {
     #region EVENT_CALLBACKS
     void SetSpeedToOneAndHide() {
         Singleton<UIManager>.Instance.inGameView.HideSpeederButton();
-        GameEvents.RaiseOnGameSpeedChange(GameSpeed.FourX);
+        GameEvents.RaiseOnGameSpeedChange(GameSpeed.EightX);
         Singleton<UIManager>.Instance.inGameView.SetSpeederButtonTo1X();
     }
 

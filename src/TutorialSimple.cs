@@ -787,7 +787,7 @@ public class TutorialSimple : MonoBehaviour
     void SetSpeedToOneAndHide()
     {
         Singleton<UIManager>.Instance.inGameView.HideSpeederButton();
-        GameEvents.RaiseOnGameSpeedChange(GameSpeed.FourX);
+        GameEvents.RaiseOnGameSpeedChange(GameSpeed.EightX);
         Singleton<UIManager>.Instance.inGameView.SetSpeederButtonTo1X();
     }
 
