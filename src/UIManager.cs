@@ -563,6 +563,10 @@ public class UIManager : Singleton<UIManager>
         {
             tempActivatedView = GameView.LevelSelectionView;
         }
+        else if (currentActivatedView.Equals(GameView.MainView))
+        {
+            tempActivatedView = GameView.MainView;
+        }
         else
         {
             tempActivatedView = GameView.None;
@@ -930,6 +934,10 @@ public class UIManager : Singleton<UIManager>
         else if (tempActivatedView.Equals(GameView.LevelSelectionView))
         {
             currentActivatedView = GameView.LevelSelectionView;
+        }
+        else if (tempActivatedView.Equals(GameView.MainView))
+        {
+            currentActivatedView = GameView.MainView;
         }
         else if (tempActivatedView.Equals(GameView.InGameView))
         {

@@ -5,7 +5,7 @@ using UnityEngine;
 public static class AudioController
 {
 	/// <summary>Seconds a sound plays before it ends by itself.</summary>
-	public static float soundLength = 1f;
+	public static float soundLength = 2f;
 	/// <summary>IDs of sounds that loop until stopped (the host or SoundManager fills it).</summary>
 	public static readonly HashSet<string> loopingAudioIDs = new HashSet<string>();
 	/// <summary>Every sound and music playing now.</summary>

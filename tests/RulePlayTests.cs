@@ -1,0 +1,103 @@
+using System.Linq;
+using Xunit;
+
+/// <summary>Freezes on an alien, the speed cycle, and the back key on each view.</summary>
+public class RulePlayTests : RuleTest
+{
+	/// <summary>Slow freezes are counted (only the first slows, only the last lifts it); a power freeze stops and gives back the slowed speed.</summary>
+	[Fact]
+	public void FreezesOnAnAlienAreCountedAndAPowerFreezeGivesBackTheSlowedSpeed()
+	{
+		Veteran();
+		Play(6);
+		Run("click StartWave", "wait 1");
+		Enemy alien = Game.GetSpawnedEnemies()[0].GetComponent<Enemy>();
+		float speed = alien.speed, fireRate = alien.fireRate;
+		alien.Freeze(0.4f, 0);
+		alien.Freeze(0.5f, 2);
+		Assert.Equal(speed * 0.6f, alien.speed, 4);
+		Assert.Equal(fireRate + 1, alien.fireRate, 4);
+		Assert.Equal(Constants.CYNE_COLOR, alien.spriteRenderer.color);
+		alien.PowerFreeze();
+		UnityEngine.Vector3 position = alien.transform.position;
+		Run("wait 1");
+		Assert.Equal(position, alien.transform.position);
+		alien.PowerUnFreeze();
+		Assert.Equal(speed * 0.6f, alien.speed, 4);
+		Assert.Equal(Constants.CYNE_COLOR, alien.spriteRenderer.color);
+		alien.UnFreeze();
+		Assert.Equal(speed * 0.6f, alien.speed, 4);
+		alien.UnFreeze();
+		Assert.Equal(speed, alien.speed, 4);
+		Assert.Equal(fireRate, alien.fireRate, 4);
+		Assert.Equal(Constants.WHITE_COLOR, alien.spriteRenderer.color);
+		Run("wait 1");
+		Assert.NotEqual(position, alien.transform.position);
+		NoScriptErrors();
+	}
+
+	/// <summary>1x, 1.5, 2, 2.8 and back to 1x; resuming keeps the chosen speed, a retry starts at 1x.</summary>
+	[Fact]
+	public void TheSpeedButtonCyclesAndResumeKeepsTheChosenSpeed()
+	{
+		Veteran();
+		Play(6);
+		string[] buttons = { "Speed1X", "Speed2X", "Speed4X", "Speed8X", "Speed1X" };
+		string[] speeds = { "1.5x", "2x", "2.8x", "1x", "1.5x" };
+		for (int i = 0; i < buttons.Length; i++)
+		{
+			Run("click " + buttons[i]);
+			Assert.Contains("speed: " + speeds[i], Shown());
+			Run("click Pause");
+			Assert.Contains("speed: paused", Shown());
+			Run("click Resume");
+			Assert.Contains("speed: " + speeds[i], Shown());
+		}
+		Run("click Pause", "click Retry", "wait 1.5");
+		Assert.Contains("speed: 1x", Shown());
+		Assert.True(GameHost.Find("Speed1X").gameObject.activeInHierarchy);
+		Assert.False(GameHost.Find("Speed4X").gameObject.activeInHierarchy);
+		NoScriptErrors();
+	}
+
+	/// <summary>
+	/// The back key (Escape) on each view: the view it leads to, a panel that it brings or leaves on screen, and one it
+	/// closes. "play" opens level 6 first.
+	/// </summary>
+	[Theory]
+	[InlineData("", "MainView", "popup: Do you want to quit Aliens Attack", null)]
+	[InlineData("click Play", "MainView", "MainView", "TopBar")]
+	[InlineData("click Play;click Day", "LevelModeView", "LevelModeView", "Group1")]
+	[InlineData("click Play;click Day;click LevelForward", "LevelSelectionView", "Group1", "Group2")]
+	[InlineData("click Play;click Upgrade", "LevelModeView", "TopBar", "UpgradePanel")]
+	[InlineData("click Play;click Powers", "LevelModeView", "TopBar", "PowersPanel")]
+	[InlineData("click Play;click Store", "LevelModeView", "TopBar", "StorePanel")]
+	[InlineData("click Settings;click Options", "MainView", "MainView", "OptionsPanel")]
+	[InlineData("click Settings;click Help", "MainView", "MainView", "HelpView")]
+	[InlineData("click Settings;click About", "MainView", "MainView", "AboutView")]
+	[InlineData("play", "InGamePause", "PauseView", null)]
+	[InlineData("play;click Pause", "InGameView", "speed: 1x", "PauseView")]
+	[InlineData("play;key P;wait 1", "None", "WinView", "PauseView")]
+	public void TheBackKeyClosesOrLeavesEachView(string setup, string view, string shown, string closed)
+	{
+		Veteran();
+		foreach (string command in setup.Split(';').Where(command => command != ""))
+		{
+			if (command == "play")
+				Play(6);
+			else
+				Run(command);
+		}
+		Run("key Escape", "wait 0.5");
+		string screen = Shown();
+		string[] panels = screen.Split('\n').Single(line => line.StartsWith("on screen: ")).Substring(11).Split(", ");
+		Assert.Contains("view: " + view + " ", screen);
+		if (shown.Contains(':'))
+			Assert.Contains(shown, screen);
+		else
+			Assert.Contains(shown, panels);
+		if (closed != null)
+			Assert.DoesNotContain(closed, panels);
+		NoScriptErrors();
+	}
+}
