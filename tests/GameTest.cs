@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 // The engine stand-in keeps static state (the world, events, pools, singletons): one test at a time.
@@ -33,6 +34,24 @@ public abstract class GameTest : IDisposable
 	protected void Restart()
 	{
 		GameHost.Start(saveDir);
+	}
+
+	protected static DataManager Data { get { return Singleton<DataManager>.Instance; } }
+	protected static GameManager Game { get { return Singleton<GameManager>.Instance; } }
+
+	protected static string Shown()
+	{
+		return GameHost.Show();
+	}
+
+	protected static bool Popup(List<string> lines, string message)
+	{
+		return lines.Any(line => line.StartsWith("popup: " + message));
+	}
+
+	protected static void NoScriptErrors()
+	{
+		Assert.Empty(UnityEngine.Engine.exceptions);
 	}
 
 	public void Dispose()

@@ -10,13 +10,6 @@ using Xunit;
 /// </summary>
 public abstract class JobTest : GameTest
 {
-	protected static DataManager Data { get { return Singleton<DataManager>.Instance; } }
-
-	protected static string Shown()
-	{
-		return GameHost.Show();
-	}
-
 	/// <summary>A level's status line: money, health, wave, aliens and speed.</summary>
 	protected static string Status()
 	{
@@ -33,11 +26,6 @@ public abstract class JobTest : GameTest
 	protected static int Number(string name)
 	{
 		return int.Parse(Regex.Match(Shown(), "\\b" + name + ": (\\d+)").Groups[1].Value);
-	}
-
-	protected static bool Popup(List<string> lines, string message)
-	{
-		return lines.Any(line => line.StartsWith("popup: " + message));
 	}
 
 	/// <summary>The first Play of a fresh save starts the small tutorial; its Pause button and OK leave it for the menu.</summary>
@@ -86,10 +74,6 @@ public abstract class JobTest : GameTest
 		Restart();
 	}
 
-	protected static void NoScriptErrors()
-	{
-		Assert.Empty(Engine.exceptions);
-	}
 }
 
 /// <summary>The jobs played in the menu: start, choosing a level, upgrades, powers, stores, unlocks, settings, social, back key, saves, ads.</summary>

@@ -10,9 +10,6 @@ public abstract class RuleTest : GameTest
 {
 	static readonly string[] Groups = { "Day", "Snow", "Desert", "Night" };
 
-	protected DataManager Data { get { return Singleton<DataManager>.Instance; } }
-	protected GameManager Game { get { return Singleton<GameManager>.Instance; } }
-
 	/// <summary>The tutorial, the in-level tutorials of levels 1-5 and the first-win share advice are behind.</summary>
 	protected void Veteran()
 	{
@@ -32,21 +29,6 @@ public abstract class RuleTest : GameTest
 		List<string> lines = Run("click Play", "click " + Groups[(level - 1) / 5], "click Level" + level, "wait 1.5");
 		Assert.Contains("scene: level " + level, lines);
 		return lines;
-	}
-
-	protected static string Shown()
-	{
-		return GameHost.Show();
-	}
-
-	protected static bool Popup(List<string> lines, string message)
-	{
-		return lines.Any(line => line.StartsWith("popup: " + message));
-	}
-
-	protected static void NoScriptErrors()
-	{
-		Assert.Empty(UnityEngine.Engine.exceptions);
 	}
 }
 
