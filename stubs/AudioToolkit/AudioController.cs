@@ -6,8 +6,6 @@ public static class AudioController
 {
 	/// <summary>Seconds a sound plays before it ends by itself.</summary>
 	public static float soundLength = 2f;
-	/// <summary>IDs of sounds that loop until stopped (the host or SoundManager fills it).</summary>
-	public static readonly HashSet<string> loopingAudioIDs = new HashSet<string>();
 	/// <summary>Every sound and music playing now.</summary>
 	public static readonly List<AudioObject> playing = new List<AudioObject>();
 
@@ -23,7 +21,7 @@ public static class AudioController
 
 	public static AudioObject Play(string audioID)
 	{
-		return Create(audioID, loopingAudioIDs.Contains(audioID) ? -1f : Time.realtimeSinceStartup + soundLength);
+		return Create(audioID, Time.realtimeSinceStartup + soundLength);
 	}
 
 	/// <summary>Stops the music playing and starts this one, which plays until stopped.</summary>

@@ -43,15 +43,11 @@ namespace UnityEngine
         public float speed = 1f;
         readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
         AnimationClip playing;
-        string playingName;
         float clipTime;
         int nextEvent;
 
         /// <summary>Host: the clip that the trigger (or state) of this name plays.</summary>
         public void AddClip(string trigger, AnimationClip clip) { clips[trigger] = clip; }
-
-        /// <summary>The trigger or state name of the clip playing now (null when none).</summary>
-        public string currentClipName { get { return playingName; } }
 
         public static int StringToHash(string name)
         {
@@ -69,8 +65,6 @@ namespace UnityEngine
             foreach (var key in clips.Keys)
                 if (StringToHash(key) == id) { Play(key); return; }
         }
-        public void ResetTrigger(string name) { }
-        public void ResetTrigger(int id) { }
         public void Play(string stateName)
         {
             AnimationClip clip;
@@ -81,7 +75,6 @@ namespace UnityEngine
                 return;
             }
             playing = clip;
-            playingName = stateName;
             clipTime = 0f;
             nextEvent = 0;
         }
@@ -98,10 +91,10 @@ namespace UnityEngine
                 Engine.SendEvent(owner, e);
                 if (playing != clip || destroyed) return;
             }
-            if (clipTime >= clip.length && nextEvent >= events.Length) { playing = null; playingName = null; }
+            if (clipTime >= clip.length && nextEvent >= events.Length) playing = null;
         }
 
-        void Stop() { playing = null; playingName = null; }
+        void Stop() { playing = null; }
         internal override void Sleep() { Stop(); }
         internal override void EnabledChanged() { if (!isEnabled) Stop(); }
     }
