@@ -8,8 +8,8 @@ public static class AudioController
 	public static float soundLength = 2f;
 	/// <summary>Every sound and music playing now.</summary>
 	public static readonly List<AudioObject> playing = new List<AudioObject>();
-
-	private static readonly Dictionary<string, float> categoryVolumes = new Dictionary<string, float>();
+	/// <summary>The volume of each category that was set (0..1).</summary>
+	public static readonly Dictionary<string, float> categoryVolumes = new Dictionary<string, float>();
 
 	static AudioController()
 	{
@@ -51,19 +51,6 @@ public static class AudioController
 	public static void SetCategoryVolume(string category, float volume)
 	{
 		categoryVolumes[category] = volume;
-	}
-
-	/// <summary>1 for a category never set.</summary>
-	public static float GetCategoryVolume(string category)
-	{
-		float volume;
-		return categoryVolumes.TryGetValue(category, out volume) ? volume : 1f;
-	}
-
-	/// <summary>True while a sound or music with this ID plays and is not paused.</summary>
-	public static bool IsPlaying(string audioID)
-	{
-		return playing.Exists(a => a != null && a.audioID == audioID && a.IsPlaying());
 	}
 
 	private static AudioObject Create(string audioID, float endTime)

@@ -24,7 +24,6 @@ namespace UnityEngine
         public float length;
         readonly List<AnimationEvent> eventList = new List<AnimationEvent>();
 
-        public AnimationClip() { }
         public AnimationClip(float length, params AnimationEvent[] events)
         {
             this.length = length;

@@ -32,33 +32,19 @@ namespace UnityEngine
         public ParticleSystemSimulationSpace simulationSpace;
         public float startSize = 1f;
         public float startLifetime = 5f;
-        public Color startColor = Color.white;
-        bool playing;
 
-        public bool isPlaying { get { return playing; } }
-        public void Play() { Play(true); }
-        public void Play(bool withChildren) { Set(true, withChildren); }
-        public void Stop() { Stop(true); }
-        public void Stop(bool withChildren) { Set(false, withChildren); }
-
-        void Set(bool value, bool withChildren)
-        {
-            playing = value;
-            if (withChildren)
-                foreach (var p in GetComponentsInChildren<ParticleSystem>(true))
-                    p.playing = value;
-        }
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
     }
 
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
     }
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
     }
 
@@ -67,7 +53,6 @@ namespace UnityEngine
     /// <summary>Orthographic camera: the view is orthographicSize world units high around its position.</summary>
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
 
         public static Camera main

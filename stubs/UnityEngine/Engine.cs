@@ -8,7 +8,7 @@
 //   RegisterScene(int, Action)      LoadFirstScene(int index = 0) builds that scene (no OnLevelWasLoaded).
 //   Build(Action)                   runs a builder the way scenes are built: Awake/OnEnable of the objects it
 //                                   creates wait until it returns (all references can be set first), as in Unity.
-//   Step(float dt = 1/30)           one frame;  Run(float seconds, float dt = 1/30) frames for that unscaled time.
+//   Step(float dt = 1/30)           one frame.
 //   frameCount, quitRequested, log (TextWriter, null by default), exceptions (script exceptions caught and logged)
 //   AddLayer(string, int), PressKey(KeyCode), SetTouch(bool down, Vector3 screenPosition)
 // Frame order: Start (for behaviours not started yet), Update, Invoke, coroutines, animators, 2D triggers,
@@ -32,7 +32,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal string methodName;
-        internal IEnumerator routine;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object wait;
         internal int resumeFrame;
@@ -42,7 +41,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
     }
 
     public static class Engine
@@ -52,7 +50,6 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         static readonly List<Object> destroyQueue = new List<Object>();
-        static readonly List<KeyValuePair<Object, double>> delayedDestroys = new List<KeyValuePair<Object, double>>();
         static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methodCache = new Dictionary<(Type, string, int), MethodInfo>();
         static int buildDepth;
@@ -66,7 +63,7 @@ namespace UnityEngine
         public static event Action onReset;
 
         internal static double time, unscaledTime;
-        internal static float deltaTime, unscaledDeltaTime = 1f / 30f, timeScale = 1f;
+        internal static float deltaTime, timeScale = 1f;
         internal static int loadedLevel;
         internal static readonly Dictionary<string, int> layers = new Dictionary<string, int>();
 
@@ -94,14 +91,12 @@ namespace UnityEngine
             coroutines.Clear();
             invokes.Clear();
             destroyQueue.Clear();
-            delayedDestroys.Clear();
             scenes.Clear();
             pendingLevel = null;
             pendingOperation = null;
             frameCount = 0;
             time = unscaledTime = 0;
             deltaTime = 0f;
-            unscaledDeltaTime = 1f / 30f;
             timeScale = 1f;
             loadedLevel = 0;
             quitRequested = false;
@@ -149,21 +144,9 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) { Input.Press(key); }
         public static void SetTouch(bool down, Vector3 screenPosition) { Input.SetTouch(down, screenPosition); }
 
-        public static void Run(float seconds, float dt = 1f / 30f)
-        {
-            double left = seconds;
-            while (left > 1e-6)
-            {
-                float step = (float)Math.Min(dt, left);
-                Step(step);
-                left -= step;
-            }
-        }
-
         public static void Step(float dt = 1f / 30f)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
             unscaledTime += dt;
@@ -209,12 +192,6 @@ namespace UnityEngine
 
         static void EndOfFrame()
         {
-            for (int i = delayedDestroys.Count - 1; i >= 0; i--)
-                if (delayedDestroys[i].Value <= time)
-                {
-                    destroyQueue.Add(delayedDestroys[i].Key);
-                    delayedDestroys.RemoveAt(i);
-                }
             while (destroyQueue.Count > 0)
             {
                 var o = destroyQueue[0];
@@ -280,7 +257,7 @@ namespace UnityEngine
             Call(b, "OnDisable");
         }
 
-        internal static void Destroy(Object obj, float t)
+        internal static void Destroy(Object obj)
         {
             if (obj == null) return;
             if (obj is Transform)
@@ -288,8 +265,7 @@ namespace UnityEngine
                 Debug.LogError("Destroying the Transform of " + obj.name + " is not allowed");
                 return;
             }
-            if (t > 0f) delayedDestroys.Add(new KeyValuePair<Object, double>(obj, time + t));
-            else if (!destroyQueue.Contains(obj)) destroyQueue.Add(obj);
+            if (!destroyQueue.Contains(obj)) destroyQueue.Add(obj);
         }
 
         internal static void DestroyNow(Object obj)
@@ -354,7 +330,6 @@ namespace UnityEngine
             foreach (var go in objects.ToArray())
                 if (!go.destroyed && go.transform.parent == null && !go.keep && !go.prefab) DestroyNow(go);
             destroyQueue.Clear();
-            delayedDestroys.RemoveAll(p => p.Key.destroyed);
             components.RemoveAll(c => c.destroyed);
             objects.RemoveAll(g => g.destroyed);
             loadedLevel = index;
@@ -480,7 +455,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + b.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = b, methodName = methodName, routine = routine };
+            var co = new Coroutine { owner = b, methodName = methodName };
             co.stack.Push(routine);
             coroutines.Add(co);
             Advance(co);
@@ -537,11 +512,11 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.done);
         }
 
-        /// <summary>Stops coroutines of b: all (which == null), by method name, by IEnumerator or by Coroutine.</summary>
-        internal static void StopCoroutines(MonoBehaviour b, object which)
+        /// <summary>Stops coroutines of b: all (methodName == null) or by method name.</summary>
+        internal static void StopCoroutines(MonoBehaviour b, string methodName)
         {
             foreach (var co in coroutines)
-                if (co.owner == (object)b && (which == null || which.Equals(co.methodName) || which == co.routine || which == co))
+                if (co.owner == (object)b && (methodName == null || methodName == co.methodName))
                     co.done = true;
         }
 

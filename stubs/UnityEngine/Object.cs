@@ -5,7 +5,7 @@
 //   the world (no Awake/OnEnable/Update, not found by Find/FindObjectOfType, not destroyed by scene loads), while
 //   Object.Instantiate(prefab) yields an active clone in the world. Call it right after `new GameObject(...)`,
 //   before adding components (inside a scene builder or Engine.Build the order does not matter, since Awake waits
-//   for the builder's end). GameObject.isPrefab tells whether an object belongs to a prefab.
+//   for the builder's end).
 // - A prefab may also simply be an inactive object (SetActive(false)): its clones are then inactive too.
 using System;
 using System.Collections;
@@ -48,14 +48,9 @@ namespace UnityEngine
             return copy;
         }
 
-        public static Object Instantiate(Object original) { return Engine.Instantiate(original, null, null); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Instantiate(original, position, rotation); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original, null, null); }
-        public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
-        public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
-        public static void DestroyObject(Object obj) { Engine.Destroy(obj, 0f); }
-        public static void DestroyObject(Object obj, float t) { Engine.Destroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
+        public static void Destroy(Object obj) { Engine.Destroy(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             var go = target as GameObject ?? (target as Component)?.gameObject;
@@ -99,7 +94,6 @@ namespace UnityEngine
         public int layer;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -110,7 +104,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return trans; } }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy
         {
@@ -121,8 +114,7 @@ namespace UnityEngine
                 return p == null ? !prefab : p.gameObject.activeInHierarchy;
             }
         }
-        public bool isPrefab { get { return trans.root.gameObject.prefab; } }
-        /// <summary>activeInHierarchy that also holds inside a prefab (for GetComponent(s)InChildren/InParent).</summary>
+        /// <summary>activeInHierarchy that also holds inside a prefab (for GetComponentsInChildren).</summary>
         bool activeChain { get { return active && !destroyed && (trans.parent == null || trans.parent.gameObject.activeChain); } }
 
         /// <summary>Host: marks this root object as a prefab asset (see the top of this file).</summary>
@@ -140,14 +132,11 @@ namespace UnityEngine
             Engine.UpdateLife(this);
         }
 
-        public bool CompareTag(string t) { return tag == t; }
-
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (t != null && GetComponent(t) == null) AddComponent(t);
+                if (req.m_Type0 != null && GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             Engine.Register(c, this);
             Engine.WakeComponent(c);
@@ -161,27 +150,7 @@ namespace UnityEngine
                 if (!c.destroyed && type.IsInstanceOfType(c)) return c;
             return null;
         }
-        public Component GetComponent(string type)
-        {
-            foreach (var c in components)
-                if (!c.destroyed && c.GetType().Name == type) return c;
-            return null;
-        }
-        public T[] GetComponents<T>() { return Collect<T>(false, true).ToArray(); }
-        public Component[] GetComponents(Type type) { return Collect(type, false, true).ToArray(); }
-        public T GetComponentInChildren<T>() { var l = Collect<T>(true, false); return l.Count > 0 ? l[0] : default(T); }
-        public Component GetComponentInChildren(Type type) { var l = Collect(type, true, false); return l.Count > 0 ? l[0] : null; }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Collect<T>(true, includeInactive).ToArray(); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return Collect(type, true, includeInactive).ToArray(); }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = trans; t != null; t = t.parent)
-            {
-                var c = t.gameObject.GetComponent(typeof(T));
-                if (c != null && t.gameObject.activeChain) return (T)(object)c;
-            }
-            return default(T);
-        }
 
         List<T> Collect<T>(bool children, bool includeInactive)
         {
@@ -207,21 +176,11 @@ namespace UnityEngine
         public void SendMessage(string methodName) { Engine.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Engine.Send(this, methodName, value, true, options); }
         public void SendMessage(string methodName, SendMessageOptions options) { Engine.Send(this, methodName, null, false, options); }
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, false, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { BroadcastMessage(methodName, value, true, options); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, false, options); }
-        void BroadcastMessage(string methodName, object value, bool hasValue, SendMessageOptions options)
-        {
-            Engine.Send(this, methodName, value, hasValue, SendMessageOptions.DontRequireReceiver);
-            foreach (var child in new List<Transform>(trans.children)) child.gameObject.BroadcastMessage(methodName, value, hasValue, SendMessageOptions.DontRequireReceiver);
-        }
 
         // Unity 4 shortcuts
         public Collider collider { get { return GetComponent<Collider>(); } }
         public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
 
         public static GameObject Find(string name)
         {
@@ -241,19 +200,11 @@ namespace UnityEngine
                 if (go.activeInHierarchy && go.name == name) return go;
             return null;
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject FindGameObjectWithTag(string tag)
         {
             foreach (var go in Engine.objects)
                 if (go.activeInHierarchy && go.tag == tag) return go;
             return null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var result = new List<GameObject>();
-            foreach (var go in Engine.objects)
-                if (go.activeInHierarchy && go.tag == tag) result.Add(go);
-            return result.ToArray();
         }
     }
 
@@ -268,29 +219,14 @@ namespace UnityEngine
         public bool CompareTag(string t) { return owner.tag == t; }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
-        public Component GetComponent(string type) { return owner.GetComponent(type); }
-        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-        public Component[] GetComponents(Type type) { return owner.GetComponents(type); }
-        public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-        public Component GetComponentInChildren(Type type) { return owner.GetComponentInChildren(type); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return owner.GetComponentsInChildren(type, includeInactive); }
-        public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
 
         public void SendMessage(string methodName) { owner.SendMessage(methodName); }
         public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.SendMessage(methodName, value, options); }
-        public void SendMessage(string methodName, SendMessageOptions options) { owner.SendMessage(methodName, options); }
-        public void BroadcastMessage(string methodName) { owner.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.BroadcastMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { owner.BroadcastMessage(methodName, options); }
 
         // Unity 4 shortcuts
         public Collider collider { get { return owner.collider; } }
         public Collider2D collider2D { get { return owner.collider2D; } }
         public Renderer renderer { get { return owner.renderer; } }
-        public ParticleSystem particleSystem { get { return owner.particleSystem; } }
-        public Camera camera { get { return owner.camera; } }
 
         /// <summary>Called by the engine when the owner leaves the world (deactivated or destroyed).</summary>
         internal virtual void Sleep() { }
@@ -309,7 +245,6 @@ namespace UnityEngine
                 EnabledChanged();
             }
         }
-        public bool isActiveAndEnabled { get { return isEnabled && owner.activeInHierarchy; } }
         internal virtual void EnabledChanged() { }
     }
 
@@ -328,15 +263,10 @@ namespace UnityEngine
             return routine == null ? null : Engine.StartCoroutine(this, routine, methodName);
         }
         public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
-        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, routine); }
-        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, routine); }
         public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
 
-        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Engine.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-        public bool IsInvoking() { return Engine.IsInvoking(this, null); }
         public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 
         public static void print(object message) { Debug.Log(message); }
@@ -347,17 +277,13 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
     }
 
     public abstract class PropertyAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class RangeAttribute : PropertyAttribute
     {

@@ -17,12 +17,6 @@ namespace UnityEngine
             int index;
             return layerName != null && Engine.layers.TryGetValue(layerName, out index) ? index : -1;
         }
-        public static string LayerToName(int layer)
-        {
-            foreach (var p in Engine.layers)
-                if (p.Value == layer) return p.Key;
-            return "";
-        }
     }
 
     public class Collider2D : Behaviour
@@ -103,8 +97,6 @@ namespace UnityEngine
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }
         public float distance { get; internal set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
 
     public static class Physics2D

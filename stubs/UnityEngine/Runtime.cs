@@ -13,10 +13,7 @@ namespace UnityEngine
     {
         public static float time { get { return (float)Engine.time; } }
         public static float deltaTime { get { return Engine.deltaTime; } }
-        public static float unscaledTime { get { return (float)Engine.unscaledTime; } }
-        public static float unscaledDeltaTime { get { return Engine.unscaledDeltaTime; } }
         public static float realtimeSinceStartup { get { return (float)Engine.unscaledTime; } }
-        public static int frameCount { get { return Engine.frameCount; } }
         public static float timeScale
         {
             get { return Engine.timeScale; }
@@ -37,14 +34,13 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<KeyCode> queued = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
-        static bool held, heldNow, pendingDown, pendingUp, buttonDown, buttonUp;
+        static bool held, heldNow, pendingUp, buttonUp;
         static Vector3 position;
 
         internal static void Press(KeyCode key) { queued.Add(key); }
         internal static void SetTouch(bool isDown, Vector3 screenPosition)
         {
             position = screenPosition;
-            if (isDown && !held) pendingDown = true;
             if (!isDown && held) pendingUp = true;
             held = isDown;
         }
@@ -53,28 +49,26 @@ namespace UnityEngine
             down.Clear();
             down.UnionWith(queued);
             queued.Clear();
-            buttonDown = pendingDown;
             buttonUp = pendingUp;
             heldNow = held;
-            pendingDown = pendingUp = false;
+            pendingUp = false;
         }
         internal static void EndFrame()
         {
             down.Clear();
-            buttonDown = buttonUp = false;
+            buttonUp = false;
         }
         internal static void Clear()
         {
             queued.Clear();
             down.Clear();
-            held = heldNow = pendingDown = pendingUp = buttonDown = buttonUp = false;
+            held = heldNow = pendingUp = buttonUp = false;
             position = Vector3.zero;
         }
 
         public static bool GetKey(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetMouseButton(int button) { return button == 0 && heldNow; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && buttonDown; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && buttonUp; }
         public static Vector3 mousePosition { get { return position; } }
     }
@@ -113,7 +107,6 @@ namespace UnityEngine
         /// <summary>Raised by OpenURL with the address (nothing is opened).</summary>
         public static event Action<string> urlOpened;
 
-        public static void LoadLevel(int index) { Engine.LoadLevel(index); }
         public static AsyncOperation LoadLevelAsync(int index) { return Engine.LoadLevel(index); }
         public static void OpenURL(string url)
         {
@@ -156,14 +149,8 @@ namespace UnityEngine
             return Values.TryGetValue(key, out v) && v.Length > 1 && v[0] == kind ? v.Substring(2) : null;
         }
 
-        public static void SetInt(string key, int value) { Set(key, "i:" + value.ToString(CultureInfo.InvariantCulture)); }
         public static void SetFloat(string key, float value) { Set(key, "f:" + value.ToString("R", CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Set(key, "s:" + value); }
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            var v = Get(key, 'i');
-            return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture);
-        }
         public static float GetFloat(string key, float defaultValue = 0f)
         {
             var v = Get(key, 'f');
@@ -171,8 +158,6 @@ namespace UnityEngine
         }
         public static string GetString(string key, string defaultValue = "") { return Get(key, 's') ?? defaultValue; }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save()
         {
             try
@@ -191,25 +176,15 @@ namespace UnityEngine
             if (Engine.log != null) Engine.log.WriteLine(prefix + (message == null ? "Null" : message.ToString()));
         }
         public static void Log(object message) { Write("", message); }
-        public static void Log(object message, Object context) { Write("", message); }
         public static void LogWarning(object message) { Write("Warning: ", message); }
-        public static void LogWarning(object message, Object context) { Write("Warning: ", message); }
         public static void LogError(object message) { Write("Error: ", message); }
-        public static void LogError(object message, Object context) { Write("Error: ", message); }
-        public static void LogException(Exception exception) { Engine.LogException(exception); }
         public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
     }
 
     public static class Gizmos
     {
         public static Color color { get; set; }
         public static void DrawWireSphere(Vector3 center, float radius) { }
-        public static void DrawSphere(Vector3 center, float radius) { }
-        public static void DrawLine(Vector3 from, Vector3 to) { }
-        public static void DrawWireCube(Vector3 center, Vector3 size) { }
     }
 
     public static class Random
@@ -218,7 +193,6 @@ namespace UnityEngine
 
         /// <summary>Reseeds the generator (the engine starts and resets with seed 12345, so runs repeat).</summary>
         public static int seed { set { rng = new System.Random(value); } }
-        public static float value { get { return (float)rng.NextDouble(); } }
         public static int Range(int min, int max)
         {
             if (min == max) return min;

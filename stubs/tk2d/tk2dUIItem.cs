@@ -22,15 +22,6 @@ public class tk2dUIItem : MonoBehaviour
 		}
 	}
 
-	/// <summary>Host: presses and releases the item as a tap on it would. False when a tap cannot reach it.</summary>
-	public bool SimulateClick()
-	{
-		if (!SimulateDown())
-			return false;
-		SimulateRelease();
-		return true;
-	}
-
 	/// <summary>Host: presses the item (the start of a tap or a drag). False when a touch cannot reach it.</summary>
 	public bool SimulateDown()
 	{
