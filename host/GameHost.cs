@@ -331,7 +331,7 @@ public static class GameHost
 		if (popup != null)
 			text.Append("\npopup: " + popup);
 		List<string> open = new List<string>();
-		foreach (string name in new[] { "MainView", "LevelModeView", "Group1", "Group2", "Group3", "Group4" })
+		foreach (string name in new[] { "MainView", "LevelModeView", "Group1", "Group2", "Group3", "Group4", "LoadingView" })
 		{
 			GameObject view = GameObject.Find(name);
 			if (view != null && view.GetComponent<HostShown>().shown)

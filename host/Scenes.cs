@@ -196,15 +196,16 @@ static class Scenes
 	#region Levels
 
 	/// <summary>
-	/// A level: LevelManager (money grows with the level; flame opens at 2, missile at 3, freezer at 4, tank at 5),
-	/// six spots, three paths and their Ways, the waves and, in levels 1-5 and 22, the tutorial.
+	/// A level: LevelManager (money grows with the level, level 5 has the price of the tank its tutorial points at;
+	/// flame opens at 2, missile at 3, freezer at 4, tank at 5), six spots, three paths and their Ways, the waves and,
+	/// in levels 1-5 and 22, the tutorial.
 	/// </summary>
 	static void Level(int n, bool fullTutorial)
 	{
 		MainCamera();
 		LevelManager manager = Make.Go("LevelManager").AddComponent<LevelManager>();
 		manager.tag = Constants.LEVEL_MANAGER;
-		manager.initialLevelMoney = n == 22 ? 1000 : 100 + 15 * (n - 1);
+		manager.initialLevelMoney = n == 22 ? 1000 : n == 5 ? Constants.TANK_WEAPON_COST : 100 + 15 * (n - 1);
 		manager.isFireWeaponLocked = n < 2;
 		manager.isMissileWeaponLocked = n < 3;
 		manager.isFreezerWeaponLocked = n < 4;
@@ -358,7 +359,8 @@ static class Scenes
 		GameObject canvas = Make.Go("UI", root);
 		ui.mainSpriteObject = Make.Go("MenuBackground", canvas);
 		ui.mainSpriteObject.AddComponent<SpriteRenderer>();
-		ui.levelLoadingWaitTime = 0.3f;
+		// Longer than a panel's clip, so that a view being hidden (pause, win) is gone before the scene changes.
+		ui.levelLoadingWaitTime = 2 * Make.ClipLength;
 		ui.moneyRewardCurve = new Curve();
 		ui.alienRewardPrefab = Prefabs.reward;
 		ui.santa = Make.Go("Santa", canvas, 0, 0, false);
@@ -422,7 +424,7 @@ static class Scenes
 		levels.backButton = PanelButton("LevelBack", levels.gameObject, ui, "OnBackLevel");
 		levels.forwardButton = PanelButton("LevelForward", levels.gameObject, ui, "OnForwardLevel");
 
-		LoadingView loading = ui.loadingView = Make.View<LoadingView>("LoadingView", canvas);
+		LoadingView loading = ui.loadingView = Make.View<LoadingView>("LoadingView", canvas, true);
 		loading.blackImage = loading.gameObject.AddComponent<SpriteRenderer>();
 		loading.fadeTime = 0.5f;
 		loading.hints = new[] { "Tip: a weapon's range shows when you touch it.", "Tip: repair damaged weapons before they blow up.", "Tip: powers help when a wave gets hard." };
@@ -607,7 +609,8 @@ static class Scenes
 		PowerView power = ui.powerView = Make.View<PowerView>("PowerView", canvas);
 		GameObject powers = (power.animationHelper = Make.Panel("PowersPanel", power.gameObject)).gameObject;
 		power.powerButtons = PowerButtons(powers, "Stock");
-		power.unlockMoneyPowerButton = Make.Item("UnlockMoneyPower", powers);
+		// On the money power's lock (the last button), so that it goes with the lock once unlocked.
+		power.unlockMoneyPowerButton = Make.Item("UnlockMoneyPower", power.powerButtons[4].lockObject);
 		Make.Buttons(powers, ui, "ClosePowers:OnClosePower");
 
 		StoreView store = ui.storeView = Make.View<StoreView>("StoreView", canvas);

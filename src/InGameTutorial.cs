@@ -39,27 +39,11 @@ public class InGameTutorial : MonoBehaviour {
 	private void OnEnable() {
 		GameEvents.onWeaponTransist += OnWeaponTransist;
 		GameEvents.onWaveStateChange += OnWaveStateChange;
-		GameEvents.onWaveDefeted += OnWaveDefeted;
-		GameEvents.onHealthDamage += OnHealthDamage;
-		GameEvents.onGameOver += OnGameOver;
-		GameEvents.onRealWeaponTouch += OnRealWeaponTouch;
-		GameEvents.onGameSpeedChange += OnGameSpeedChange;
-		GameEvents.onPowerupViewActive += OnPowerViewActive;
-		GameEvents.onPowerActivate += OnPowerActivate;
-		GameEvents.onPowerDeactivate += OnPowerDeactivate;
 	}
 	
 	private void OnDisable() {
 		GameEvents.onWeaponTransist -= OnWeaponTransist;
 		GameEvents.onWaveStateChange -= OnWaveStateChange;
-		GameEvents.onWaveDefeted -= OnWaveDefeted;
-		GameEvents.onHealthDamage -= OnHealthDamage;
-		GameEvents.onGameOver -= OnGameOver;
-		GameEvents.onRealWeaponTouch -= OnRealWeaponTouch;
-		GameEvents.onGameSpeedChange -= OnGameSpeedChange;
-		GameEvents.onPowerupViewActive -= OnPowerViewActive;
-		GameEvents.onPowerActivate -= OnPowerActivate;
-		GameEvents.onPowerDeactivate -= OnPowerDeactivate;
 	}
 	
 	

@@ -6,7 +6,8 @@ using System.Collections.Generic;
 /// Runs the five special powers of a level. InGameView spends the counts and calls the Activate
 /// methods; each activation raises onPowerActivate and each end raises onPowerDeactivate.
 /// Blast and freeze last as long as InGameView's timer, the shield for shieldTime seconds,
-/// twister until every TwisterMover is back at its path's start, money until the next sale.
+/// twister until every TwisterMover is back at its path's start, money until the next sale; a
+/// level left by Retry, Home or Next ends them all.
 /// </summary>
 public class PowerManager : Singleton<PowerManager>
 {
@@ -180,6 +181,28 @@ public class PowerManager : Singleton<PowerManager>
 		moneyPower.isActive = true;
 		GameEvents.RaiseOnPowerActivate(Power.SpecialPowerTypes.Money);
 	}
+
+	/// <summary>
+	/// Ends whatever power is running, as its own end does.
+	/// </summary>
+	public void EndPowers()
+	{
+		StopAllCoroutines();
+		foreach(TwisterMover twister in FindObjectsOfType<TwisterMover>())
+		{
+			Destroy(twister.gameObject);
+		}
+		if(totalTwisters > 0)
+			totalTwisters = 0;
+		if(blastPower.isActive)
+			EndPower(Power.SpecialPowerTypes.Blast);
+		if(freezePower.isActive)
+			EndPower(Power.SpecialPowerTypes.Freeze);
+		if(shieldPower.isActive)
+			EndPower(Power.SpecialPowerTypes.Shield);
+		if(moneyPower.isActive)
+			EndPower(Power.SpecialPowerTypes.Money);
+	}
 	#endregion
 
 	#region Private Methods
@@ -214,7 +237,11 @@ public class PowerManager : Singleton<PowerManager>
 			yield return new WaitForSeconds(1);
 			seconds--;
 		}
+		EndPower(powerType);
+	}
 
+	private void EndPower(Power.SpecialPowerTypes powerType)
+	{
 		switch(powerType)
 		{
 			case Power.SpecialPowerTypes.Blast:
@@ -231,6 +258,9 @@ public class PowerManager : Singleton<PowerManager>
 			case Power.SpecialPowerTypes.Shield:
 				shieldPower.coveredHealth.Clear();
 				shieldPower.isActive = false;
+				break;
+			case Power.SpecialPowerTypes.Money:
+				moneyPower.isActive = false;
 				break;
 		}
 		GameEvents.RaiseOnPowerDeactivate(powerType);
@@ -259,8 +289,7 @@ public class PowerManager : Singleton<PowerManager>
 	{
 		if(moneyPower.isActive && transactionStatus.Equals(Transaction.Sell))
 		{
-			moneyPower.isActive = false;
-			GameEvents.RaiseOnPowerDeactivate(Power.SpecialPowerTypes.Money);
+			EndPower(Power.SpecialPowerTypes.Money);
 		}
 	}
 	#endregion

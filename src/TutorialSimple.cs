@@ -476,12 +476,13 @@ public class TutorialSimple : MonoBehaviour
     }
 
     /// <summary>
-    /// The step is not changed here; the next one comes from the first wave defeat.
+    /// The first wave defeat runs the step set here.
     /// </summary>
     void OnGameStatusDescGotIt()
     {
         Singleton<GameManager>.Instance.ResumeGame();
         Singleton<UIManager>.Instance.inGameView.ToggleWobbleGameStatus(false);
+        currentTutorialAction = TutorialAction.FirstWaveDefeated;
     }
 
     void OnFirstWaveDefeatedGotIt()
@@ -560,6 +561,40 @@ public class TutorialSimple : MonoBehaviour
         {
             PerformTutorialAction();
             isLazerWeaponIsPlaced = true;
+            ToggleHandAnimation(false);
+        }
+        else if (transactionStatus.Equals(Transaction.Buy) && weapon.weaponType.Equals(WeaponType.FreezerWeapon) && !isFreezerWeaponIsPlaced)
+        {
+            PerformTutorialAction();
+            isFreezerWeaponIsPlaced = true;
+            ToggleHandAnimation(false);
+        }
+        else if (transactionStatus.Equals(Transaction.Buy) && weapon.weaponType.Equals(WeaponType.FlameWeapon) && !isFlameWeaponIsPlaced)
+        {
+            currentTutorialAction = TutorialAction.FlameWeaponDesc;
+            PerformTutorialAction();
+            isFlameWeaponIsPlaced = true;
+            ToggleHandAnimation(false);
+        }
+        else if (transactionStatus.Equals(Transaction.Buy) && weapon.weaponType.Equals(WeaponType.MissileGunWeapon) && !isMissileWeaponIsPlaced)
+        {
+            currentTutorialAction = TutorialAction.MissileWeaponDesc;
+            PerformTutorialAction();
+            isMissileWeaponIsPlaced = true;
+            ToggleHandAnimation(false);
+        }
+        else if (transactionStatus.Equals(Transaction.Buy) && weapon.weaponType.Equals(WeaponType.WaveWeapon) && !isWaveWeaponIsPlaced)
+        {
+            currentTutorialAction = TutorialAction.WaveWeaponDesc;
+            PerformTutorialAction();
+            isWaveWeaponIsPlaced = true;
+            ToggleHandAnimation(false);
+        }
+        else if (transactionStatus.Equals(Transaction.Buy) && weapon.weaponType.Equals(WeaponType.TankWeapon) && !isTankWeaponIsPlaced)
+        {
+            currentTutorialAction = TutorialAction.TankerWeaponDesc;
+            PerformTutorialAction();
+            isTankWeaponIsPlaced = true;
             ToggleHandAnimation(false);
         }
 

@@ -780,6 +780,7 @@ public class UIManager : Singleton<UIManager>
     /// </summary>
     public void OnHome()
     {
+        Singleton<PowerManager>.Instance.EndPowers();
         Singleton<SoundManager>.Instance.StopLevelMusic();
         Singleton<AdmobManager>.Instance.HideBannerAd();
         Singleton<GameManager>.Instance.CorrectGameSpeed();
@@ -812,6 +813,7 @@ public class UIManager : Singleton<UIManager>
     /// </summary>
     public void OnRetry()
     {
+        Singleton<PowerManager>.Instance.EndPowers();
         Singleton<SoundManager>.Instance.StopLevelMusic();
         Singleton<AdmobManager>.Instance.HideBannerAd();
         Singleton<GameManager>.Instance.CorrectGameSpeed();
@@ -823,13 +825,14 @@ public class UIManager : Singleton<UIManager>
 
     public void OnNextLevel()
     {
+        Singleton<PowerManager>.Instance.EndPowers();
         Singleton<AdmobManager>.Instance.HideBannerAd();
         Singleton<GameManager>.Instance.CorrectGameSpeed();
         PoolManager.Pools[Constants.ENEMIES_POOL].DespawnAll();
         OnResume();
-        loadingView.ShowView();
         if (Application.loadedLevel < 20)
         {
+            loadingView.ShowView();
             StartCoroutine(LoadLevelAsync(Application.loadedLevel + 1));
         }
 
@@ -1023,6 +1026,7 @@ public class UIManager : Singleton<UIManager>
     /// </summary>
     public void OnCloseStore()
     {
+        isMainStoreIsOpen = false;
         if (tempActivatedView.Equals(GameView.LevelModeView))
         {
             currentActivatedView = GameView.LevelModeView;
@@ -1233,9 +1237,8 @@ public class UIManager : Singleton<UIManager>
             }
             else
             {
-                // randam is 0 to 4. A 0 matches no branch, so no power-up is given, yet the day is
-                // still used up.
-                int randam = Random.Range(0, 5);
+                // randam is 1 to 4, one power-up each.
+                int randam = Random.Range(1, 5);
                 if (randam == 1)
                 {
                     popUpView.ShowMessage("You have been awarded 1 Whirlpool powerup as a free gift");

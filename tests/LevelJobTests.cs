@@ -78,6 +78,8 @@ public class LevelJobTests : JobTest
 		Run("click LoseRetry", "wait 1");
 		Assert.Contains("health: 100   wave: 0/3", Shown());
 		Assert.Contains("scene: menu", Run("click Pause", "click Home", "wait 1"));
+		Run("click Level17", "wait 1");
+		Assert.DoesNotContain("PauseView", OnScreen());
 		NoScriptErrors();
 	}
 
@@ -125,16 +127,19 @@ public class LevelJobTests : JobTest
 		NoScriptErrors();
 	}
 
-	/// <summary>Job 8: each power held is spent once used; the wave button hides while the freeze lasts; the timed powers run out.</summary>
+	/// <summary>Job 8: each power held is spent once used; the wave button hides while the freeze lasts; the timed powers run out or end with the level.</summary>
 	[Fact]
 	public void Job08_PowersAreSpentWhenUsedAndTheTimedOnesRunOut()
 	{
 		ReturnWith(data =>
 		{
 			foreach (Power.SpecialPowerTypes power in new[] { Power.SpecialPowerTypes.Twister, Power.SpecialPowerTypes.Freeze, Power.SpecialPowerTypes.Shield, Power.SpecialPowerTypes.Blast })
-				data.SetSpecialPowerCount(power, 1);
+				data.SetSpecialPowerCount(power, power == Power.SpecialPowerTypes.Freeze ? 2 : 1);
 		});
 		Level1();
+		Run("click StartWave", "wait 2", "click PowerMenu", "click Freeze", "click Pause", "click Retry", "wait 30");
+		Assert.DoesNotContain("active powers", Shown());
+		Assert.Contains("wave: 0/2 (stopped)", Shown());
 		Run("click StartWave", "wait 2", "click PowerMenu", "click Freeze");
 		Assert.Contains("active powers: freeze", Shown());
 		Assert.Contains("StartWave is not on screen", Run("click StartWave"));
@@ -147,7 +152,10 @@ public class LevelJobTests : JobTest
 		NoScriptErrors();
 	}
 
-	/// <summary>Job 17: the small tutorial from Play is left with its Pause button; level 1's tips come once; the full tutorial runs in the tutorial scene on request.</summary>
+	/// <summary>
+	/// Job 17: the small tutorial from Play goes on when its Pause is cancelled, brings a weapon after each wave and
+	/// ends on the main view; level 1's tips come once; the full tutorial runs in the tutorial scene on request.
+	/// </summary>
 	[Fact]
 	public void Job17_TheTutorialsTeachOnceAndTheFullOneRunsWhenAskedFor()
 	{
@@ -155,9 +163,13 @@ public class LevelJobTests : JobTest
 		Assert.Contains("scene: tutorial", lines);
 		Assert.True(Popup(lines, "Weapons stand on these glowing spots."));
 		Assert.True(Popup(Run("click OK", "click OK", "click Pause"), "Do You Want Skip Tutorial ?"));
-		Run("click Cancel", "wait 1");
-		Assert.StartsWith("scene: tutorial", Shown());
-		Assert.Contains("view: MainView", Run("click Pause", "click OK"));
+		Run("click Cancel", "wait 1", "drag Laser -2 0.5", "click OK", "click OK", "click StartWave", "wait 6", "click OK");
+		Assert.True(Popup(Run("wait 20"), "Wave defeated! A new weapon is ready."));
+		Assert.True(Popup(Run("click OK", "drag Freezer 2 0.5"), "The freezer slows aliens down."));
+		Assert.True(Popup(Run("click OK", "click StartWave", "wait 25"), "Wave defeated! Another weapon is ready."));
+		Assert.True(Popup(Run("click OK", "drag Flame 6 0.5"), "The flame burns every alien in its range."));
+		Assert.True(Popup(Run("click OK", "key P", "wait 1"), "Awesome !!!"));
+		Assert.Contains("view: MainView", Run("click OK", "wait 1"));
 		Assert.False(Data.smallTutorial);
 		Level1();
 		Assert.False(Data.GetIngameTutorial(1));

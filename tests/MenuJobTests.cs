@@ -44,8 +44,8 @@ public abstract class JobTest : GameTest
 	}
 
 	/// <summary>
-	/// Wins the Day levels 1 to last (2 or more) with the P key, each once its tip has come; ends on the main view,
-	/// where the message that closes the tips of levels 2-5 leads.
+	/// Wins the Day levels 1 to last (2 or more) with the P key, each once its tip has come; ends on the level list,
+	/// where the win view's Home leads.
 	/// </summary>
 	protected void WinDayLevels(int last)
 	{
@@ -54,9 +54,9 @@ public abstract class JobTest : GameTest
 		for (int level = 2; level <= last; level++)
 		{
 			if (level > 2)
-				Run("click Play", "click Day", "click Level" + level, "wait 3");
+				Run("click Level" + level, "wait 3");
 			Assert.Contains("level won", Run("key P"));
-			Assert.Contains("scene: menu", Run("click OK", "wait 2.5"));
+			Assert.Contains("scene: menu", Run("click WinHome", "wait 2.5"));
 			// Back home, the third win brings the upgrade notice and the fourth the rate prompt.
 			if (level == 3 && level < last)
 				Run("click CloseUpgrade");
@@ -129,7 +129,7 @@ public class MenuJobTests : JobTest
 		Assert.Equal(10, Data.totalStars);
 		Run("click OK", "click CloseUpgrade");
 		Assert.DoesNotContain("UpgradePanel", OnScreen());
-		Assert.Contains("view: MainView", Shown());
+		Assert.Contains("view: LevelSelectionView", Shown());
 		Assert.Equal(10, Data.totalStars);
 		NoScriptErrors();
 	}
@@ -140,15 +140,15 @@ public class MenuJobTests : JobTest
 	{
 		WinDayLevels(4);
 		Assert.Equal(20, Data.totalStars);
-		Run("click Play", "click Powers");
+		Run("click Powers");
 		Assert.Contains("PowersPanel", OnScreen());
 		Assert.Contains("StockMoney can't be touched now", Run("click StockMoney"));
 		Run("click UnlockMoneyPower");
 		Assert.True(Data.isMoneyPowerUnlocked);
 		Assert.Equal(0, Data.totalStars);
 		Assert.DoesNotContain("(money power locked)", Shown());
-		Assert.True(Popup(Run("click UnlockMoneyPower"), "Not enough STARS to unlock this item"));
-		Run("click OK", "click ClosePowers");
+		Assert.Contains("UnlockMoneyPower is not on screen", Run("click UnlockMoneyPower"));
+		Run("click ClosePowers");
 		Assert.DoesNotContain("PowersPanel", OnScreen());
 		NoScriptErrors();
 	}
@@ -175,6 +175,11 @@ public class MenuJobTests : JobTest
 		Run("click CloseShop");
 		Assert.DoesNotContain("ShopPanel", OnScreen());
 		Assert.Contains("speed: 1x", Shown());
+		Assert.Contains("popup: Purchase Failed  [OK]", Run("click MoneyPlus", "click BuyMoney300", "wait 1"));
+		Assert.DoesNotContain("ShopPanel", OnScreen());
+		Assert.Contains("view: InGameView", Shown());
+		Run("click OK");
+		Assert.Contains("speed: 1x", Shown());
 		NoScriptErrors();
 	}
 
@@ -195,10 +200,11 @@ public class MenuJobTests : JobTest
 		NoScriptErrors();
 	}
 
-	/// <summary>Job 13: the first gift of the day is given and said; a second one the same day is refused.</summary>
+	/// <summary>Job 13: the first gift of the day is given and said (seed 8 rolls a power); a second one the same day is refused.</summary>
 	[Fact]
 	public void Job13_TheDailyFreeGiftIsGivenOnce()
 	{
+		Random.seed = 8;
 		System.Func<int> held = () => Data.totalStars + System.Enum.GetValues<Power.SpecialPowerTypes>().Sum(power => Data.GetSpecialPowerCount(power));
 		Assert.True(Popup(Run("click FreeGift"), "You have been awarded 1 "));
 		Assert.Equal(1, held());
@@ -257,7 +263,7 @@ public class MenuJobTests : JobTest
 		WinDayLevels(5);
 		Assert.Equal(25 + 5 + 5, Data.totalStars);
 		Assert.True(Data.GetAchievementsState(GameCenterManager.Achievements.MasterOfDay));
-		Run("click CloseUpgrade", "click Play", "click Snow", "click Level6", "wait 3", "key P", "wait 1");
+		Run("click CloseUpgrade", "click LevelForward", "click Level6", "wait 3", "key P", "wait 1");
 		List<string> lines = Run("click PostFacebook", "wait 2");
 		Assert.Contains("loading: Please wait, sharing on facebook", lines);
 		Assert.True(Popup(lines, "1 STAR Awarded !!!"));

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
@@ -33,6 +34,29 @@ public class RulePlayTests : RuleTest
 		Assert.Equal(Constants.WHITE_COLOR, alien.spriteRenderer.color);
 		Run("wait 1");
 		Assert.NotEqual(position, alien.transform.position);
+		NoScriptErrors();
+	}
+
+	/// <summary>
+	/// A level's tutorial leaves the weapon touch and the result to the level, whose view is gone in the next level;
+	/// level 5's money buys the tank that its tutorial points at.
+	/// </summary>
+	[Fact]
+	public void ALevelTutorialLeavesTouchAndResultToTheLevelAndLevelFiveAffordsItsTank()
+	{
+		Data.tutorial = false;
+		Data.smallTutorial = false;
+		Data.shareOnFBAdvised = "true";
+		Data.SetLevelUnlock(5, true);
+		Play(2);
+		Run("wait 2", "drag Laser 2 0.5", "click Spot4");
+		Assert.Contains("weapon menu: Repair 0$", Shown());
+		Assert.False(Popup(Run("key P", "wait 1"), "Awesome"));
+		Assert.Contains("victory:", Shown());
+		Run("click WinHome", "wait 2", "click Level5", "wait 3");
+		Assert.DoesNotContain("WinView", Shown());
+		Assert.Contains("Tank 300,", Shown());
+		Assert.True(Popup(Run("drag Tank -2 0.5"), "The tank is the strongest weapon."));
 		NoScriptErrors();
 	}
 

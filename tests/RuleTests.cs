@@ -70,6 +70,8 @@ public class RuleProgressTests : RuleTest
 		Play(level);
 		Run("key P", "wait 1");
 		Assert.Equal(stillLocked, Data.GetLevelData(next).isLock);
+		Run("click Next", "wait 3");
+		Assert.DoesNotContain("LoadingView", Shown());
 		NoScriptErrors();
 	}
 
