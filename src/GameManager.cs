@@ -560,7 +560,6 @@ public class GameManager:Singleton<GameManager>
         weaponState.Add( WeaponType.WaveWeapon, levelManager.isWaveWeaponLocked );
         weaponState.Add( WeaponType.TankWeapon, levelManager.isTankerWeaponLocked);
         Singleton<UIManager>.Instance.InitializeWeaponView(weaponState);
-        // Set after the level's locks, so the money update greys out what the level money can't buy.
         float money = levelManager.initialLevelMoney;
         Singleton<DataManager>.Instance.totalMoney = money;
 

@@ -97,11 +97,7 @@ public class PopupView : BaseView
 		messageText.text = message;
 		okButtonText.text = okText;
 		cancelButton.gameObject.SetActive(hasCancel);
-		okCallback = null;
-		alertCallback = null;
-
-		isPopupOpen = true;
-		UpdateButtonPressed();
+		ResetState(true);
 		ShowView();
 	}
 
@@ -128,12 +124,19 @@ public class PopupView : BaseView
 	}
 
 	void Close() {
+		ResetState(false);
+		HideView();
+	}
+
+	/// <summary>
+	/// Clears the callbacks; an opening caller sets its own after Open.
+	/// </summary>
+	void ResetState(bool isOpen) {
 		okCallback = null;
 		alertCallback = null;
 
-		isPopupOpen = false;
+		isPopupOpen = isOpen;
 		UpdateButtonPressed();
-		HideView();
 	}
 
 	void UpdateButtonPressed() {

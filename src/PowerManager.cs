@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Runs the five special powers of a level. InGameView spends the counts and calls the Activate
 /// methods; each activation raises onPowerActivate and each end raises onPowerDeactivate.
-/// Blast and freeze last as long as InGameView's timer, the shield for shieldTime seconds,
+/// Blast and freeze last as long as InGameView's timer, the shield as long as the blast,
 /// twister until every TwisterMover is back at its path's start, money until the next sale; a
 /// level left by Retry, Home or Next ends them all.
 /// </summary>
@@ -42,13 +42,9 @@ public class PowerManager : Singleton<PowerManager>
 	/// </summary>
 	public GameObject twisterPrefab;
 	/// <summary>
-	/// The code names no shield time, so it lasts as long as the other timed powers.
-	/// </summary>
-	public int shieldTime = 30;
-	/// <summary>
 	/// How far from a tap an alien still takes the blast, in world units.
 	/// </summary>
-	public float blastTouchRadius = 0.5f;
+	private float blastTouchRadius = 0.5f;
 
 	private int _totalTwisters;
 	/// <summary>
@@ -168,7 +164,7 @@ public class PowerManager : Singleton<PowerManager>
 			if(weapon.isActive && weapon.isPlaced)
 				shieldPower.AddShield(weapon);
 		}
-		StartCoroutine(EndAfter(Power.SpecialPowerTypes.Shield, shieldTime));
+		StartCoroutine(EndAfter(Power.SpecialPowerTypes.Shield, Constants.BLAST_POWER_TIME));
 		Singleton<SoundManager>.Instance.PlaySFX(Constants.SHIELD_SFX);
 		GameEvents.RaiseOnPowerActivate(Power.SpecialPowerTypes.Shield);
 	}
@@ -267,7 +263,7 @@ public class PowerManager : Singleton<PowerManager>
 	}
 	#endregion
 
-	#region Event Responders
+	#region Event Handlers
 	/// <summary>
 	/// Alien fire does not wear a covered weapon down: its health goes back to the last Update's.
 	/// </summary>

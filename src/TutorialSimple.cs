@@ -1,6 +1,8 @@
 using UnityEngine;
+using TouchScript.Gestures;
 using System.Collections;
 using System;
+using TouchScript;
 using TouchScript.Layers;
 
 public class TutorialSimple : MonoBehaviour 

@@ -967,7 +967,6 @@ public class UIManager : Singleton<UIManager>
             Singleton<DataManager>.Instance.isWaveWeaponUnlocked = true;
             Singleton<DataManager>.Instance.totalStars -= Constants.WAVE_WEAPON_UNLOCK_STARS;
             upgradeView.SetFixtures();
-            // In a level the bar's locks are set again first: UpdateWeaponSelection leaves locked weapons alone.
             if (Singleton<GameManager>.Instance.weaponState != null)
             {
                 InitializeWeaponView(Singleton<GameManager>.Instance.weaponState);

@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -26,8 +25,7 @@ public class UpgradeView : BaseView
 	public GameObject inGameBackground;		// Shown behind the view only over a level, where the menu backdrop is off.
 
 	/// <summary>
-	/// Buttons, stars and wobbles are refreshed before the view comes in. The delay runs on real
-	/// time, because a game is paused while the view is open over it.
+	/// Buttons, stars and wobbles are refreshed before the view comes in.
 	/// </summary>
 	public void ShowView(float delayTime, bool isFromGame) {
 		inGameBackground.SetActive(isFromGame);
@@ -36,10 +34,7 @@ public class UpgradeView : BaseView
 		foreach (UIUpgradeButton button in AllButtons())
 			button.GetComponent<ScaleWobble>().ToggleWobbling(IsUpgradeAvailable(button));
 
-		if (delayTime == 0)
-			animationHelper.Animate(true);
-		else
-			StartCoroutine(ShowViewByRealDelay(delayTime));
+		animationHelper.Animate(true);
 	}
 
 	public override void HideView(float delayTime = 0) {
@@ -91,15 +86,5 @@ public class UpgradeView : BaseView
 			foreach (UIUpgradeButton button in buttons)
 				yield return button;
 		}
-	}
-
-	IEnumerator ShowViewByRealDelay(float delayTime) {
-		float waitedTime = 0.0f;
-		while (waitedTime < delayTime) {
-			waitedTime += Singleton<GameManager>.Instance.realDeltaTime;
-			yield return 0;
-		}
-
-		animationHelper.Animate(true);
 	}
 }

@@ -36,12 +36,9 @@ public static class Utility {
 	}
 
 	/// <summary>
-	/// World position to screen position through the camera (the main camera when null).
+	/// World position to screen position through the camera.
 	/// </summary>
-	public static Vector3 GetTouchPositionRelativeToScreenSpace (Vector3 worldPosition, Camera camera = null) {
-		if (camera == null) {
-			camera = Camera.main;
-		}
+	public static Vector3 GetTouchPositionRelativeToScreenSpace (Vector3 worldPosition, Camera camera) {
 		return camera.WorldToScreenPoint (worldPosition);
 	}
 }

@@ -146,7 +146,7 @@ public class WaveManager : MonoBehaviour {
 
 	#endregion
 
-	#region Event Responders
+	#region Event Handlers
 
 	void OnWaveStateChange (bool isWaveStart) {
 		isWaveStarted = isWaveStart;

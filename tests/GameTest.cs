@@ -39,6 +39,12 @@ public abstract class GameTest : IDisposable
 	protected static DataManager Data { get { return Singleton<DataManager>.Instance; } }
 	protected static GameManager Game { get { return Singleton<GameManager>.Instance; } }
 
+	/// <summary>Stars and powers held: what a gift can add to.</summary>
+	protected static int Held()
+	{
+		return Data.totalStars + Enum.GetValues<Power.SpecialPowerTypes>().Sum(power => Data.GetSpecialPowerCount(power));
+	}
+
 	protected static string Shown()
 	{
 		return GameHost.Show();

@@ -205,11 +205,10 @@ public class MenuJobTests : JobTest
 	public void Job13_TheDailyFreeGiftIsGivenOnce()
 	{
 		Random.seed = 8;
-		System.Func<int> held = () => Data.totalStars + System.Enum.GetValues<Power.SpecialPowerTypes>().Sum(power => Data.GetSpecialPowerCount(power));
 		Assert.True(Popup(Run("click FreeGift"), "You have been awarded 1 "));
-		Assert.Equal(1, held());
+		Assert.Equal(1, Held());
 		Assert.True(Popup(Run("click OK", "click FreeGift"), "Please come next day to claim your free gift"));
-		Assert.Equal(1, held());
+		Assert.Equal(1, Held());
 		NoScriptErrors();
 	}
 
@@ -268,8 +267,8 @@ public class MenuJobTests : JobTest
 		Assert.Contains("loading: Please wait, sharing on facebook", lines);
 		Assert.True(Popup(lines, "1 STAR Awarded !!!"));
 		Assert.Equal(41, Data.totalStars);
-		Run("click OK", "click PostTwitter");
-		Assert.Equal(1, Singleton<TwitterManager>.Instance.postCount);
+		Assert.DoesNotContain(Run("click OK", "click PostTwitter"), line => line.StartsWith("popup: "));
+		Assert.Equal(41, Data.totalStars);
 		Run("click WinRetry", "wait 3", "key P", "wait 1", "click PostFacebook", "wait 2");
 		Assert.Equal(41, Data.totalStars);
 		NoScriptErrors();

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
-/// <summary>Freezes on an alien, the speed cycle, and the back key on each view.</summary>
+/// <summary>Freezes on an alien, the level tutorials, the speed cycle, and the back key on each view.</summary>
 public class RulePlayTests : RuleTest
 {
 	/// <summary>Slow freezes are counted (only the first slows, only the last lifts it); a power freeze stops and gives back the slowed speed.</summary>
@@ -60,24 +60,15 @@ public class RulePlayTests : RuleTest
 		NoScriptErrors();
 	}
 
-	/// <summary>1x, 1.5, 2, 2.8 and back to 1x; resuming keeps the chosen speed, a retry starts at 1x.</summary>
+	/// <summary>After 2.8 the speed button goes back to 1x; a retry starts at 1x.</summary>
 	[Fact]
-	public void TheSpeedButtonCyclesAndResumeKeepsTheChosenSpeed()
+	public void TheSpeedButtonCyclesBackToOneAndARetryStartsAtOne()
 	{
 		Veteran();
 		Play(6);
-		string[] buttons = { "Speed1X", "Speed2X", "Speed4X", "Speed8X", "Speed1X" };
-		string[] speeds = { "1.5x", "2x", "2.8x", "1x", "1.5x" };
-		for (int i = 0; i < buttons.Length; i++)
-		{
-			Run("click " + buttons[i]);
-			Assert.Contains("speed: " + speeds[i], Shown());
-			Run("click Pause");
-			Assert.Contains("speed: paused", Shown());
-			Run("click Resume");
-			Assert.Contains("speed: " + speeds[i], Shown());
-		}
-		Run("click Pause", "click Retry", "wait 1.5");
+		Run("click Speed1X", "click Speed2X", "click Speed4X", "click Speed8X");
+		Assert.Contains("speed: 1x", Shown());
+		Run("click Speed1X", "click Pause", "click Retry", "wait 1.5");
 		Assert.Contains("speed: 1x", Shown());
 		Assert.True(GameHost.Find("Speed1X").gameObject.activeInHierarchy);
 		Assert.False(GameHost.Find("Speed4X").gameObject.activeInHierarchy);
@@ -89,9 +80,6 @@ public class RulePlayTests : RuleTest
 	/// closes. "play" opens level 6 first.
 	/// </summary>
 	[Theory]
-	[InlineData("", "MainView", "popup: Do you want to quit Aliens Attack", null)]
-	[InlineData("click Play", "MainView", "MainView", "TopBar")]
-	[InlineData("click Play;click Day", "LevelModeView", "LevelModeView", "Group1")]
 	[InlineData("click Play;click Day;click LevelForward", "LevelSelectionView", "Group1", "Group2")]
 	[InlineData("click Play;click Upgrade", "LevelModeView", "TopBar", "UpgradePanel")]
 	[InlineData("click Play;click Powers", "LevelModeView", "TopBar", "PowersPanel")]

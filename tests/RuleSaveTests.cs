@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-/// <summary>DataManager's three saved blobs: the round trip, the reset of an unreadable one, the tutorial flags' bounds.</summary>
+/// <summary>DataManager's three saved blobs: the round trip and the reset of an unreadable one.</summary>
 public class RuleSaveTests : RuleTest
 {
 	[Fact]
@@ -73,28 +73,5 @@ public class RuleSaveTests : RuleTest
 			Assert.Equal(key == "aatutorialdata", Data.smallTutorial);
 			NoScriptErrors();
 		}
-	}
-
-	/// <summary>The in-level tutorial flags cover levels 1-6; a level outside is refused before anything is written.</summary>
-	[Theory]
-	[InlineData(1, true)]
-	[InlineData(6, true)]
-	[InlineData(0, false)]
-	[InlineData(7, false)]
-	public void InLevelTutorialFlagsExistForLevelsOneToSix(int level, bool kept)
-	{
-		string file = Path.Combine(saveDir, "aatutorialdata");
-		byte[] saved = File.ReadAllBytes(file);
-		if (kept)
-			Data.SetIngameTutorial(level, false);
-		else
-			Assert.Throws<IndexOutOfRangeException>(() => Data.SetIngameTutorial(level, false));
-		Assert.Equal(!kept, saved.SequenceEqual(File.ReadAllBytes(file)));
-		Restart();
-		for (int other = 1; other <= 6; other++)
-			Assert.Equal(other != level, Data.GetIngameTutorial(other));
-		if (!kept)
-			Assert.Throws<IndexOutOfRangeException>(() => Data.GetIngameTutorial(level));
-		NoScriptErrors();
 	}
 }

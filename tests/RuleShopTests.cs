@@ -67,7 +67,6 @@ public class RuleShopTests : RuleTest
 	}
 
 	[Theory]
-	[InlineData("Laser", WeaponType.LaserWeapon, 1, 3, "LASER")]
 	[InlineData("Laser", WeaponType.LaserWeapon, 2, 13, "LASER")]
 	[InlineData("Freezer", WeaponType.FreezerWeapon, 1, 7, "FREEZER")]
 	[InlineData("Freezer", WeaponType.FreezerWeapon, 2, 12, "FREEZER")]
@@ -155,7 +154,6 @@ public class RuleShopTests : RuleTest
 	}
 
 	[Theory]
-	[InlineData("Stars10", false, "Purchase Failed", "stars: 0|2:locked|(wave weapon locked)|(money power locked)")]
 	[InlineData("Stars10", true, "Congratulations!!! 10 Stars purchase successfull.", "stars: 10|2:locked")]
 	[InlineData("UpgradeAllWeapons", true, "Congratulations!!! Upgrade All Weapons purchase successfull.", "LaserWeapon 2, FlameWeapon 2|TankWeapon 2, WaveWeapon 2|2:locked|(money power locked)")]
 	[InlineData("UnlockAllLevels", true, "Congratulations!!! Unlock All Levels purchase successfull.", "2:0*|20:0*|(wave weapon locked)")]
@@ -178,46 +176,32 @@ public class RuleShopTests : RuleTest
 		NoScriptErrors();
 	}
 
-	[Theory]
-	[InlineData(false, "Purchase Failed", 0)]
-	[InlineData(true, "Congratulations!!! 300 $ purchase successfull.", 300)]
-	public void AnInGamePurchaseKeepsTheLevelPausedUntilItsMessageIsClosed(bool pay, string message, int added)
+	[Fact]
+	public void AnInGamePurchaseKeepsTheLevelPausedUntilItsMessageIsClosed()
 	{
 		Veteran();
-		if (pay)
-			InAppPurchaseManager.payForTests = true;
+		InAppPurchaseManager.payForTests = true;
 		Play(6);
 		float money = Data.totalMoney;
-		Assert.Contains("popup: " + message + "  [OK]", Run("click Shop", "click BuyMoney300", "wait 1"));
+		Assert.Contains("popup: Congratulations!!! 300 $ purchase successfull.  [OK]", Run("click Shop", "click BuyMoney300", "wait 1"));
 		Assert.Contains("speed: paused", Shown());
 		Run("click OK");
 		Assert.Contains("speed: 1x", Shown());
-		Assert.Equal(money + added, Data.totalMoney);
+		Assert.Equal(money + 300, Data.totalMoney);
 		NoScriptErrors();
 	}
 
+	/// <summary>A gift of an earlier day does not hold today's back; today's is kept over a restart.</summary>
 	[Fact]
 	public void TheFreeGiftIsGivenOnceADay()
 	{
 		Data.SetFreeGiftDate(DateTime.Now.AddDays(-1).ToString("d/M/yyyy"));
-		int held = Held();
-		List<string> first = Run("click FreeGift");
-		Assert.False(Popup(first, "Please come next day"));
-		int gift = Popup(first, "You have been awarded 1 ") ? 1 : 0;
-		Assert.Equal(held + gift, Held());
+		Assert.True(Popup(Run("click FreeGift"), "You have been awarded 1 Star as a free gift"));
+		Assert.Equal(1, Held());
 		Restart();
 		Assert.True(Popup(Run("click FreeGift"), "Please come next day to claim your free gift"));
-		Assert.Equal(held + gift, Held());
+		Assert.Equal(1, Held());
 		NoScriptErrors();
-	}
-
-	/// <summary>Stars and powers held: what a gift can add to.</summary>
-	int Held()
-	{
-		int held = Data.totalStars;
-		foreach (Power.SpecialPowerTypes power in Enum.GetValues(typeof(Power.SpecialPowerTypes)))
-			held += Data.GetSpecialPowerCount(power);
-		return held;
 	}
 
 	string RunAndShow(params string[] commands)

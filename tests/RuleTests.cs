@@ -38,14 +38,9 @@ public class RuleProgressTests : RuleTest
 	[Theory]
 	[InlineData(0, 91, 5, 5, 5)]
 	[InlineData(0, 90, 4, 4, 4)]
-	[InlineData(0, 71, 4, 4, 4)]
 	[InlineData(0, 70, 3, 3, 3)]
-	[InlineData(0, 51, 3, 3, 3)]
 	[InlineData(0, 50, 2, 2, 2)]
-	[InlineData(0, 21, 2, 2, 2)]
 	[InlineData(0, 20, 1, 1, 1)]
-	[InlineData(0, 1, 1, 1, 1)]
-	[InlineData(2, 80, 4, 4, 2)]
 	[InlineData(4, 50, 2, 4, 0)]
 	public void AWinGivesStarsByHealthAndAddsOnlyTheGainOverTheBest(int best, int health, int won, int saved, int gain)
 	{

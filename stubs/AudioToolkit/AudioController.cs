@@ -4,8 +4,6 @@ using UnityEngine;
 
 public static class AudioController
 {
-	/// <summary>Seconds a sound plays before it ends by itself.</summary>
-	public static float soundLength = 2f;
 	/// <summary>Every sound and music playing now.</summary>
 	public static readonly List<AudioObject> playing = new List<AudioObject>();
 	/// <summary>The volume of each category that was set (0..1).</summary>
@@ -19,9 +17,10 @@ public static class AudioController
 	/// <summary>The music playing or paused; null when none.</summary>
 	public static AudioObject currentMusic { get; private set; }
 
+	/// <summary>Plays the sound for two seconds, after which it ends by itself.</summary>
 	public static AudioObject Play(string audioID)
 	{
-		return Create(audioID, Time.realtimeSinceStartup + soundLength);
+		return Create(audioID, Time.realtimeSinceStartup + 2f);
 	}
 
 	/// <summary>Stops the music playing and starts this one, which plays until stopped.</summary>

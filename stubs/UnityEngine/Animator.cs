@@ -13,10 +13,6 @@ namespace UnityEngine
     {
         public float time;
         public string functionName;
-        public float floatParameter;
-        public int intParameter;
-        public string stringParameter;
-        public Object objectReferenceParameter;
     }
 
     public sealed class AnimationClip : Object

@@ -33,9 +33,8 @@ namespace UnityEngine
         public float startSize = 1f;
         public float startLifetime = 5f;
 
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
     }
 
     public class Collider : Component

@@ -407,7 +407,7 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + name + " has no receiver on " + go.name);
         }
 
-        /// <summary>Animation events: the method may take the event, or its float, int, string or object parameter.</summary>
+        /// <summary>Animation events: the method may take the event (any other parameter gets its default).</summary>
         internal static void SendEvent(GameObject go, AnimationEvent e)
         {
             bool received = false;
@@ -419,8 +419,7 @@ namespace UnityEngine
                 if (m != null)
                 {
                     var p = m.GetParameters()[0].ParameterType;
-                    object arg = p == typeof(AnimationEvent) ? e : p == typeof(float) ? e.floatParameter : p == typeof(int) ? e.intParameter
-                        : p == typeof(string) ? e.stringParameter : (object)e.objectReferenceParameter;
+                    object arg = p == typeof(AnimationEvent) ? e : p.IsValueType ? Activator.CreateInstance(p) : null;
                     Invoke(b, m, new[] { arg });
                     received = true;
                 }

@@ -6,7 +6,6 @@ public class tk2dUIItem : MonoBehaviour
 {
 	public event Action OnDown;
 	public event Action<tk2dUIItem> OnDownUIItem;
-	public event Action OnRelease;
 	public event Action OnClick;
 	public event Action<tk2dUIItem> OnClickUIItem;
 
@@ -39,7 +38,6 @@ public class tk2dUIItem : MonoBehaviour
 		if (!IsPressed)
 			return;
 		IsPressed = false;
-		if (OnRelease != null) OnRelease();
 		if (!overItem || !IsTouchable)
 			return;
 		if (OnClick != null) OnClick();

@@ -1,11 +1,10 @@
-// Stand-in for the Twitter service: login succeeds locally and posts are only counted; nothing leaves the machine.
+// Stand-in for the Twitter service: login succeeds locally and posts are only logged; nothing leaves the machine.
 using UnityEngine;
 
 public class TwitterManager : Singleton<TwitterManager>
 {
     // Readable state for the host and tests; the game itself listens to no Twitter result.
     public bool isLoggedIn { get; private set; }
-    public int postCount { get; private set; }
 
     public void Login()
     {
@@ -21,7 +20,6 @@ public class TwitterManager : Singleton<TwitterManager>
         {
             Login();
         }
-        postCount++;
         Debug.Log("Twitter: image post kept on this machine");
     }
 }
