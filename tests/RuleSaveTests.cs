@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using Xunit;
 
 /// <summary>DataManager's three saved blobs: the round trip and the reset of an unreadable one.</summary>
