@@ -204,6 +204,7 @@ public class UIManager : Singleton<UIManager>
                 // transition delay.
                 levelSelectionView.ShowView(currentLevelMode, false, 0.0f);
                 currentActivatedView = GameView.LevelSelectionView;
+                tempActivatedView = GameView.LevelSelectionView;
 
                 ShowTopBar();
             }

@@ -274,12 +274,19 @@ public class MenuJobTests : JobTest
 		NoScriptErrors();
 	}
 
-	/// <summary>Job 18: the back key goes back view by view to the main view, where it asks to quit; OK quits.</summary>
+	/// <summary>Job 18: back on the level list from a level, the back key goes back view by view to the main view, where it asks to quit; OK quits.</summary>
 	[Fact]
 	public void Job18_BackGoesBackViewByViewAndQuitsFromTheMainView()
 	{
-		SkipTutorial();
-		Run("click Play", "click Day");
+		ReturnWith(data =>
+		{
+			data.SetLevelData(3, 5);
+			data.SetLevelUnlock(4, true);
+		});
+		Run("click Play", "click Day", "click Level4", "wait 3");
+		Assert.Contains("UpgradePanel", OnScreen());
+		Run("click CloseUpgrade", "key P", "wait 1", "click OK", "click WinHome", "wait 2.5", "click Powers");
+		Assert.Contains("view: LevelSelectionView", Run("key Escape"));
 		Assert.Contains("view: LevelModeView", Run("key Escape"));
 		Assert.Contains("view: MainView", Run("key Escape"));
 		Assert.Contains("popup: Do you want to quit Aliens Attack  [OK] [Cancel]", Run("key Escape"));
