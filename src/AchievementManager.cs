@@ -14,6 +14,12 @@ public class AchievementManager : MonoBehaviour {
 
 	}
 
+	void OnDestroy ()
+	{
+		GameEvents.onGameOver -= OnGameOver;
+		GameCenterManager.onAchievementReported -= OnAchievementReported;
+	}
+
 	/// <summary>
 	/// Checks the achievement for complete
 	/// </summary>

@@ -45,11 +45,11 @@ public class DataManager : Singleton<DataManager>
     /// </summary>
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.F))
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.F))
         {
-            // Pressing F overwrites all three saved blobs with fresh defaults and writes them out,
-            // discarding progress; it also resets the volume and prompt settings kept in
-            // PlayerPrefs.
+            // In a development build, pressing F overwrites all three saved blobs with fresh
+            // defaults and writes them out, discarding progress; it also resets the volume and
+            // prompt settings kept in PlayerPrefs.
             InitializeDataTemplate();
             WriteData();
 

@@ -34,6 +34,7 @@ public class Enemy : ActorMonoBehaviour {
 	private Transform _thisTransform;
 	private float lastSpeed;
 	private float lastSpeedWhenFreezePower;
+	private bool isPowerFrozen;
 	private bool isRunning;
 	private float mTF;
 	
@@ -169,15 +170,20 @@ public class Enemy : ActorMonoBehaviour {
 	/// <summary>
 	/// Slow freezes are reference counted. Only the first one saves speed and fireRate and applies
 	/// the slow, so overlapping freezes do not stack. Example: speed 50 with 0.4 gives 30. An
-	/// upgrade level outside 0 to 2 slows movement but leaves fireRate unchanged.
+	/// upgrade level outside 0 to 2 slows movement but leaves fireRate unchanged. Under a power
+	/// freeze, the speed that the power gives back is the one saved and slowed.
 	/// </summary>
 	public void Freeze (float newSpeedPercentage, int currentUpgradeLevel) {
 		freezeCount++;
 		if (freezeCount == 1) {
 			VisualFreeze ();
-			lastSpeed = speed;
+			lastSpeed = isPowerFrozen ? lastSpeedWhenFreezePower : speed;
 			lastFireRate = fireRate;
-			speed -= speed * newSpeedPercentage;
+			if (isPowerFrozen) {
+				lastSpeedWhenFreezePower -= lastSpeed * newSpeedPercentage;
+			} else {
+				speed -= speed * newSpeedPercentage;
+			}
 			switch (currentUpgradeLevel) {
 				case 0: 
 					fireRate += 1f;
@@ -199,7 +205,11 @@ public class Enemy : ActorMonoBehaviour {
 		freezeCount--;
 		if (freezeCount == 0) {
 			VisualUnFreeze ();
-			speed = lastSpeed;
+			if (isPowerFrozen) {
+				lastSpeedWhenFreezePower = lastSpeed;
+			} else {
+				speed = lastSpeed;
+			}
 			fireRate = lastFireRate;
 		}
 	}
@@ -212,6 +222,7 @@ public class Enemy : ActorMonoBehaviour {
 		VisualFreeze ();
 		lastSpeedWhenFreezePower = speed;
 		speed = 0;
+		isPowerFrozen = true;
 	}
 	
 	public void PowerUnFreeze () {
@@ -220,6 +231,7 @@ public class Enemy : ActorMonoBehaviour {
 			VisualUnFreeze ();
 		}
 		speed = lastSpeedWhenFreezePower;
+		isPowerFrozen = false;
 	}
 	
 	public void StartEnemy () {
@@ -540,6 +552,7 @@ public class Enemy : ActorMonoBehaviour {
 			Singleton<GameManager>.Instance.flyingAliensSoundCnt = Singleton<GameManager>.Instance.flyingAliensSoundCnt - 1;
 			alienAudioObject.Stop ();
 			ObjectPoolController.Destroy (alienAudioObject.gameObject);
+			alienAudioObject = null;
 		}
 	}
 	
@@ -586,6 +599,7 @@ public class Enemy : ActorMonoBehaviour {
 			yield return null;
 		}
 		
+		Singleton<GameManager>.Instance.flyingAliensSoundCnt = Singleton<GameManager>.Instance.flyingAliensSoundCnt + 1;
 		PlayFlyingEnemySound ();
 	}
 	
@@ -631,8 +645,8 @@ public class Enemy : ActorMonoBehaviour {
 			ToggleEnemyRunning (false);
 			// On pause, the absolute next-shot time becomes the remaining delay, and on resume it
 			// becomes absolute again. Example: paused at 10 with firingTime 10.15 leaves 0.15.
-			// Resumed at 25 gives 25.15.
-			if (isFiring  && Time.time < firingTime) {
+			// Resumed at 25 gives 25.15. A shot already due stays due.
+			if (isFiring) {
 				firingTime = firingTime - Time.time;
 			}
 		} else if (!isRunning && isWaveStart) {

@@ -100,6 +100,7 @@ public class FlameWeapon : Weapon {
         if (fireAudioObj != null && fireAudioObj.subItem != null) {
             fireAudioObj.Stop();
             ObjectPoolController.Destroy(fireAudioObj.gameObject);
+            fireAudioObj = null;
         }
     }
     #endregion

@@ -489,7 +489,7 @@ public class GameManager:Singleton<GameManager>
         Singleton<DataManager>.Instance.isLevel12To20Unlocked = true;
     }
     /// <summary>
-    /// Finish the fight by admitting defeat.
+    /// Finish the fight as a win (the test tools' win button).
     /// </summary>
     public void ManualGameOver()
     {

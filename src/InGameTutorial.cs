@@ -611,7 +611,7 @@ public class InGameTutorial : MonoBehaviour {
 	
 	/// <summary>
 	/// Re-enables weapon touch so the damaged weapon can be tapped. OnRealWeaponTouch then stops
-	/// the wobble.
+	/// the wobble, and its repair or sale in OnWeaponTransist resumes play.
 	/// </summary>
 	void OnDamageWeaponGotIt() {
 		
@@ -719,6 +719,15 @@ public class InGameTutorial : MonoBehaviour {
 			PerformTutorialAction();
 			isTankWeaponIsPlaced = true;
 			ToggleHandAnimation(false);
+		}
+		
+		// A repair or a sell is taken as the answer to the damage step. The game paused in
+		// OnHealthDamage is resumed only the first time.
+		if(transactionStatus.Equals(Transaction.Repair) || transactionStatus.Equals(Transaction.Sell)) {
+			if(!isRepairPerformed) {
+				isRepairPerformed = true;
+				Singleton<GameManager>.Instance.ResumeGame();
+			}
 		}
 	}
 	

@@ -117,6 +117,14 @@ public class InGameView : BaseView
 		GameEvents.onUIWeaponSelected -= OnUIWeaponSelected;
 	}
 
+	/**
+	 * Remove the power deactivate listener that InitializeInGameView added
+	 */
+	void OnDestroy()
+	{
+		GameEvents.onPowerDeactivate -= OnPowerDeactivate;
+	}
+
 	//Update will have your game loop cycle
 	public override void Update()
 	{

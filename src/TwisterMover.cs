@@ -24,7 +24,8 @@ public class TwisterMover : MonoBehaviour
 	
 	private void Update()
 	{
-		MoveAlongPath();
+		if(isRunning)
+			MoveAlongPath();
 	}
 	
 	private void OnTriggerEnter2D(Collider2D other)

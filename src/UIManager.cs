@@ -2053,12 +2053,11 @@ public class UIManager : Singleton<UIManager>
     #region HanderFunction
 
     /// <summary>
-    /// Fires during the main view's hide animation. At 50%, the mode view and top bar start, unless
-    /// the tutorial setting is on.
+    /// Fires during the main view's hide animation. At 50%, the mode view and top bar start.
     /// </summary>
     void OnMainViewHide(int percent)
     {
-        if (percent.Equals(50) && !Singleton<DataManager>.Instance.tutorial)
+        if (percent.Equals(50))
         {
             levelModeView.ShowView();
             ShowTopBar();

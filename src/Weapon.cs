@@ -375,14 +375,14 @@ public class Weapon : ActorMonoBehaviour {
     /// Processes the firing is ready or no and let weapon to fir if it's ready
     /// </summary>
     private void ProcessFire() {
-        // Re-arms once the cooldown has passed and sets the next deadline from now. Shot at t=5
-        // with threshold 2: armed at about 5.0+, next allowed after 7.
+        // Re-arms once the cooldown has passed; each shot sets the next deadline from now. Shot
+        // at t=5 with threshold 2: re-armed and next allowed after 7.
         if (Time.time > firingTime && !readyForFire) {
-            firingTime = Time.time + currentUpgrade.shootingThreshold;
             readyForFire = true;
         }
 
         if (isFiring && readyForFire) {
+            firingTime = Time.time + currentUpgrade.shootingThreshold;
             Fire(targetedEnemies);
             readyForFire = false;
         }
@@ -398,7 +398,7 @@ public class Weapon : ActorMonoBehaviour {
         // Moves the previous frame's set into lastPassedEnemies before the current set replaces
         // it. The comparison below depends on this order.
         lastPassedEnemies.Clear();      // Clear last time data
-        lastPassedEnemies = passedEnemies.ToList();  // Clone last time data inside it
+        lastPassedEnemies = passedEnemies.Where(collider => collider != null).ToList();  // Clone last time data, less the destroyed ones, inside it
 
         passedEnemies.Clear();          // Clear last time data
         passedEnemies = colliders2D.OfType<Collider2D>().ToList();   // Clone last time data inside it
@@ -414,7 +414,7 @@ public class Weapon : ActorMonoBehaviour {
 
         foreach (Collider2D collider in lastPassedEnemies) {
             // An enemy was in range in the previous frame but is not now: raise the enemy-left
-            // event. This also fires for an enemy that was destroyed.
+            // event. This also fires for an enemy that was killed and despawned.
             if (!IsEnemyExistInPassed(collider.transform.GetInstanceID())) {  // If is not exist
                 GameEvents.RaiseOnOutOfRange(this, collider.GetComponent<Enemy>());  // Invoke out event
             }
@@ -638,7 +638,7 @@ public class Weapon : ActorMonoBehaviour {
         if (!isWaveStart) {
             // On wave pause, turns the absolute deadline into time remaining. Deadline 12, now 10:
             // it stores 2.
-            if (_isFiring && Time.time <= firingTime) {
+            if (_isFiring) {
                 firingTime = firingTime - Time.time;
             }
         } else {

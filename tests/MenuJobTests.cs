@@ -94,12 +94,15 @@ public class MenuJobTests : JobTest
 		NoScriptErrors();
 	}
 
-	/// <summary>Job 2: Play, the modes with the locked ones, the level list and its groups, the level loading.</summary>
+	/// <summary>Job 2: Play, the modes with the locked ones, the level list and its groups, the level loading; the saved tutorial setting alone keeps no view away.</summary>
 	[Fact]
 	public void Job02_PlayLeadsThroughTheModesAndTheLevelListToTheLevel()
 	{
 		SkipTutorial();
+		Data.tutorial = true;
 		Assert.Contains("view: LevelModeView", Run("click Play"));
+		Assert.Equal(new[] { "LevelModeView", "TopBar" }, OnScreen().Where(panel => panel == "LevelModeView" || panel == "TopBar"));
+		Data.tutorial = false;
 		Assert.Contains("modes: Day, Snow locked, Desert locked, Night locked", Shown());
 		Assert.Contains("Snow can't be touched now", Run("click Snow"));
 		Run("click Day");
@@ -310,6 +313,10 @@ public class MenuJobTests : JobTest
 		Run("key S");
 		Assert.Contains("sounds: LaserFire", Shown());
 		Assert.Contains("view: LevelModeView", Run("click Play"));
+		Debug.isDebugBuild = false;
+		Run("key F");
+		Assert.Contains("stars: 5", Shown());
+		Debug.isDebugBuild = true;
 		Run("key F");
 		Assert.Contains("stars: 0", Shown());
 		Restart();

@@ -5,7 +5,10 @@ using Xunit;
 /// <summary>Freezes on an alien, the level tutorials, the speed cycle, and the back key on each view.</summary>
 public class RulePlayTests : RuleTest
 {
-	/// <summary>Slow freezes are counted (only the first slows, only the last lifts it); a power freeze stops and gives back the slowed speed.</summary>
+	/// <summary>
+	/// Slow freezes are counted (only the first slows, only the last lifts it); a power freeze stops and gives back the
+	/// slowed speed, and a slow that comes under it slows what it gives back.
+	/// </summary>
 	[Fact]
 	public void FreezesOnAnAlienAreCountedAndAPowerFreezeGivesBackTheSlowedSpeed()
 	{
@@ -32,6 +35,13 @@ public class RulePlayTests : RuleTest
 		Assert.Equal(speed, alien.speed, 4);
 		Assert.Equal(fireRate, alien.fireRate, 4);
 		Assert.Equal(Constants.WHITE_COLOR, alien.spriteRenderer.color);
+		alien.PowerFreeze();
+		alien.Freeze(0.4f, 0);
+		Assert.Equal(0, alien.speed);
+		alien.PowerUnFreeze();
+		Assert.Equal(speed * 0.6f, alien.speed, 4);
+		alien.UnFreeze();
+		Assert.Equal(speed, alien.speed, 4);
 		Run("wait 1");
 		Assert.NotEqual(position, alien.transform.position);
 		NoScriptErrors();

@@ -100,6 +100,7 @@ namespace UnityEngine
             timeScale = 1f;
             loadedLevel = 0;
             quitRequested = false;
+            Debug.isDebugBuild = true;
             exceptions.Clear();
             ResetLayers();
             Input.Clear();

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: Time, Input, Screen, Application, PlayerPrefs, Debug, Gizmos and Random.
 // Host-facing: Application.persistentDataPath has a setter; Application.urlOpened is raised by OpenURL;
 // Screen.SetResolution sets Screen.width/height (1024x768 by default). Input is set through Engine.PressKey/SetTouch.
+// Debug.isDebugBuild has a setter: true, as in a development build, until a test sets it (Engine.Reset sets it back).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -171,6 +172,7 @@ namespace UnityEngine
 
     public static class Debug
     {
+        public static bool isDebugBuild { get; set; } = true;
         static void Write(string prefix, object message)
         {
             if (Engine.log != null) Engine.log.WriteLine(prefix + (message == null ? "Null" : message.ToString()));
