@@ -177,13 +177,14 @@ public class Enemy : ActorMonoBehaviour {
 		freezeCount++;
 		if (freezeCount == 1) {
 			VisualFreeze ();
-			lastSpeed = isPowerFrozen ? lastSpeedWhenFreezePower : speed;
-			lastFireRate = fireRate;
 			if (isPowerFrozen) {
+				lastSpeed = lastSpeedWhenFreezePower;
 				lastSpeedWhenFreezePower -= lastSpeed * newSpeedPercentage;
 			} else {
+				lastSpeed = speed;
 				speed -= speed * newSpeedPercentage;
 			}
+			lastFireRate = fireRate;
 			switch (currentUpgradeLevel) {
 				case 0: 
 					fireRate += 1f;
