@@ -409,7 +409,7 @@ public class Enemy : ActorMonoBehaviour {
 				firingTime = Time.time + fireRate;
 				int nextTargetIndex = Random.Range (0, collider2d.Length);
 				
-				bulletClone = PathologicalGames.PoolManager.Pools[Constants.BULLETS_POOL].Spawn(bulletPrefab.transform, thisTransform.position, thisTransform.rotation) as Transform;
+				bulletClone = PathologicalGames.PoolManager.Pools[Constants.BULLETS_POOL].Spawn(bulletPrefab.transform, thisTransform.position, thisTransform.rotation);
 				bulletRef = bulletClone.GetComponent<Bullet>();
 				bulletRef.damagePower = damagePower;
 				bulletRef.target = collider2d[nextTargetIndex].transform;

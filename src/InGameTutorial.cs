@@ -804,7 +804,7 @@ public class InGameTutorial : MonoBehaviour {
 		
 		// The damage message is shown at most once per component lifetime, only for weapon damage
 		// and only while smallTutorial is set.
-		if(!isDamageMessageShow && whichActor.Equals((GameActor.Weapon)) && Singleton<DataManager>.Instance.smallTutorial) {
+		if(!isDamageMessageShow && whichActor.Equals(GameActor.Weapon) && Singleton<DataManager>.Instance.smallTutorial) {
 			// This means this is the first and only damage in tutorial!
 			isDamageMessageShow = true;
 			Singleton<GameManager>.Instance.PauseGame();
@@ -821,10 +821,9 @@ public class InGameTutorial : MonoBehaviour {
 		Singleton<UIManager>.Instance.popUpView.ShowMessage("Awesome !!! \n Now you ready to defend alien attack", OnOk);
 		
 		// Untoggle the wobbling of speeder button if tutorial is not finished
-		InGameView inGameView = (InGameView)Singleton<UIManager>.Instance.inGameView;
 		// The speeder button is assumed to carry a ScaleWobble. The wobble is cleared only when it
 		// is running.
-		ScaleWobble speedWobble = inGameView.gameSpeederButton.GetComponent<ScaleWobble>();
+		ScaleWobble speedWobble = Singleton<UIManager>.Instance.inGameView.gameSpeederButton.GetComponent<ScaleWobble>();
 		if(speedWobble.isWobble) {
 			Singleton<UIManager>.Instance.inGameView.ToggleWobbleSpeedButton(false);
 		} 
@@ -840,8 +839,7 @@ public class InGameTutorial : MonoBehaviour {
 	void OnGameSpeedChange(GameSpeed gameSpeed) {
 		
 		// Untoggle the wobbling of speeder button
-		InGameView inGameView = (InGameView)Singleton<UIManager>.Instance.inGameView;
-		ScaleWobble speedWobble = inGameView.gameSpeederButton.GetComponent<ScaleWobble>();
+		ScaleWobble speedWobble = Singleton<UIManager>.Instance.inGameView.gameSpeederButton.GetComponent<ScaleWobble>();
 		if(speedWobble.isWobble) {
 			Singleton<UIManager>.Instance.inGameView.ToggleWobbleSpeedButton(false);
 		} 

@@ -432,7 +432,7 @@ public class InGameView : BaseView
 		}
 
 		//Calling animate health after animating stars
-		StartCoroutine(AnimateHealth((0.6f * stars.Length) / (float)Singleton<GameManager>.Instance.thisLevelHealth));
+		StartCoroutine(AnimateHealth((0.6f * stars.Length) / Singleton<GameManager>.Instance.thisLevelHealth));
 
 		//Animate background
 		StartCoroutine(AnimateBlackAlpha(0.5f, true));
@@ -1722,7 +1722,7 @@ public class InGameView : BaseView
 		// Counts from 1 up to the level health, one step every timeChunk seconds, always over a
 		// fixed "/100". With health 0 the loop never runs and the text keeps its old value.
 		int i = 1;
-		while (i <= (int)Singleton<GameManager>.Instance.thisLevelHealth)
+		while (i <= Singleton<GameManager>.Instance.thisLevelHealth)
 		{
 			healthAnimationText.text = i + "/100";
 			yield return new WaitForSeconds(timeChunk);

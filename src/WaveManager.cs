@@ -52,7 +52,7 @@ public class WaveManager : MonoBehaviour {
 
 	private void SpawnEnemy (GameObject enemyPrefab, Way way) {
 		CurvySpline spline = PickPath (way.randomPaths);
-		Transform alien = PathologicalGames.PoolManager.Pools[Constants.ENEMIES_POOL].Spawn (enemyPrefab.transform, spline.Interpolate (0f), Quaternion.identity) as Transform;
+		Transform alien = PathologicalGames.PoolManager.Pools[Constants.ENEMIES_POOL].Spawn (enemyPrefab.transform, spline.Interpolate (0f), Quaternion.identity);
 		Enemy enemy = alien.GetComponent<Enemy> ();
 		enemy.path = spline;
 		enemy.SetSpeed (GetSpeed (enemy.alienName));

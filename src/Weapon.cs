@@ -237,7 +237,7 @@ public class Weapon : ActorMonoBehaviour {
     private void ScanForTargets() {
         // The enemy list is rebuilt every frame from an overlap circle, so an enemy that dies or
         // leaves the range drops out on the next scan.
-        scanedTargetColliders = Physics2D.OverlapCircleAll(thisTransform.position, currentUpgrade.shootingRange, (int)scanLayer);
+        scanedTargetColliders = Physics2D.OverlapCircleAll(thisTransform.position, currentUpgrade.shootingRange, scanLayer);
 
         if (enemySorting.Equals(EnemySorting.NearestToTarget))
             TargetNearestToTarget(scanedTargetColliders);
