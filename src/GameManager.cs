@@ -560,8 +560,7 @@ public class GameManager:Singleton<GameManager>
         weaponState.Add( WeaponType.WaveWeapon, levelManager.isWaveWeaponLocked );
         weaponState.Add( WeaponType.TankWeapon, levelManager.isTankerWeaponLocked);
         Singleton<UIManager>.Instance.InitializeWeaponView(weaponState);
-        float money = levelManager.initialLevelMoney;
-        Singleton<DataManager>.Instance.totalMoney = money;
+        Singleton<DataManager>.Instance.totalMoney = levelManager.initialLevelMoney;
 
     }
     /// <summary>

@@ -234,8 +234,7 @@ public class Tutorial : MonoBehaviour {
     GameObject FindLowHealthWeapon() {
         var weapons = FindObjectsOfType<Weapon>();
         foreach(var weapon in weapons) {
-            var weaponHealth = weapon.GetComponent<Health>();
-            if(weaponHealth.normalizedHealthFactor < 1f) {
+            if(weapon.GetComponent<Health>().normalizedHealthFactor < 1f) {
                 return weapon.gameObject;
             }
         }

@@ -429,9 +429,7 @@ public class Weapon : ActorMonoBehaviour {
     /// <param name="instanceId">Instance ID.</param>
     private bool IsEnemyExistInPassed(int instanceId) {
         foreach (Collider2D collider in passedEnemies) {
-            int iid = collider.transform.GetInstanceID();
-
-            if (iid.Equals(instanceId)) {
+            if (collider.transform.GetInstanceID().Equals(instanceId)) {
                 return true;
             }
         }
@@ -447,9 +445,7 @@ public class Weapon : ActorMonoBehaviour {
     /// <param name="instanceId">Instance identifier.</param>
     private bool IsEnemyExistInLastPassed(int instanceId) {
         foreach (Collider2D collider in lastPassedEnemies) {
-            int iid = collider.transform.GetInstanceID();
-
-            if (iid.Equals(instanceId)) {
+            if (collider.transform.GetInstanceID().Equals(instanceId)) {
                 return true;
             }
         }
