@@ -413,7 +413,7 @@ public class Enemy : ActorMonoBehaviour {
 				bulletRef = bulletClone.GetComponent<Bullet>();
 				bulletRef.damagePower = damagePower;
 				bulletRef.target = collider2d[nextTargetIndex].transform;
-				Singleton<SoundManager>.Instance.PlaySFX ("AlienShoot");
+				Singleton<SoundManager>.Instance.PlaySFX (Constants.ALIEN_SHOOT);
 			}
 		} else {
 			if (isFiring) {
@@ -492,35 +492,35 @@ public class Enemy : ActorMonoBehaviour {
 		StopAlienSound ();
 		string sfxName = string.Empty;
 		switch (alienName) {
-			case AlienName.Alien1: sfxName = "LandAliensDath1";
+			case AlienName.Alien1: sfxName = Constants.LAND_ALIEN_DEATH_SFX_1;
 				break;
-			case AlienName.Alien2: sfxName = "LandAliensDath1";
+			case AlienName.Alien2: sfxName = Constants.LAND_ALIEN_DEATH_SFX_1;
 				break;
-			case AlienName.Alien3: sfxName = "LandAliensDath1";
+			case AlienName.Alien3: sfxName = Constants.LAND_ALIEN_DEATH_SFX_1;
 				break;
-			case AlienName.Alien4: sfxName = "LandAliensDath1";
+			case AlienName.Alien4: sfxName = Constants.LAND_ALIEN_DEATH_SFX_1;
 				break;
-			case AlienName.Alien5: sfxName = "LandAliensDath2";
+			case AlienName.Alien5: sfxName = Constants.LAND_ALIEN_DEATH_SFX_2;
 				break;
-			case AlienName.Alien6: sfxName = "LandAliensDath2";
+			case AlienName.Alien6: sfxName = Constants.LAND_ALIEN_DEATH_SFX_2;
 				break;
-			case AlienName.Alien7: sfxName = "FlyingAliensDeath";
+			case AlienName.Alien7: sfxName = Constants.FLYING_ALIENS_DEATH;
 				break;
-			case AlienName.Alien8: sfxName = "LandAliensDath2";
+			case AlienName.Alien8: sfxName = Constants.LAND_ALIEN_DEATH_SFX_2;
 				break;
-			case AlienName.Alien9: sfxName = "LandAliensDath2";
+			case AlienName.Alien9: sfxName = Constants.LAND_ALIEN_DEATH_SFX_2;
 				break;
-			case AlienName.Alien10: sfxName = "LandAliensDath1";
+			case AlienName.Alien10: sfxName = Constants.LAND_ALIEN_DEATH_SFX_1;
 				break;
-			case AlienName.Alien11: sfxName = "FlyingAliensDeath";
+			case AlienName.Alien11: sfxName = Constants.FLYING_ALIENS_DEATH;
 				break;
-			case AlienName.Alien12: sfxName = "FlyingAliensDeath";
+			case AlienName.Alien12: sfxName = Constants.FLYING_ALIENS_DEATH;
 				break;
-			case AlienName.Alien13: sfxName = "FlyingAliensDeath";
+			case AlienName.Alien13: sfxName = Constants.FLYING_ALIENS_DEATH;
 				break;
-			case AlienName.Alien14: sfxName = "FlyingAliensDeath";
+			case AlienName.Alien14: sfxName = Constants.FLYING_ALIENS_DEATH;
 				break;
-			case AlienName.Alien15: sfxName = "LandAliensDath2";
+			case AlienName.Alien15: sfxName = Constants.LAND_ALIEN_DEATH_SFX_2;
 				break;
 			
 			default:
@@ -537,9 +537,9 @@ public class Enemy : ActorMonoBehaviour {
 		if (alienName.Equals(AlienName.Alien7) || alienName.Equals(AlienName.Alien11) || alienName.Equals(AlienName.Alien12)
 			|| alienName.Equals(AlienName.Alien13) || alienName.Equals(AlienName.Alien14)) {
 			// Caps the flying loops that play at once. The counter rises here and falls in
-			// StopAlienSound, and the test "<= 8" allows nine. Over the cap, the coroutine waits
-			// for a slot.
-			if (Singleton<GameManager>.Instance.flyingAliensSoundCnt <= 8) {
+			// StopAlienSound, and "<=" with the threshold of 8 allows nine. Over the cap, the
+			// coroutine waits for a slot.
+			if (Singleton<GameManager>.Instance.flyingAliensSoundCnt <= Constants.FLYING_ALIENS_SOUND_COUNT_THRESHOLD) {
 				Singleton<GameManager>.Instance.flyingAliensSoundCnt = 	Singleton<GameManager>.Instance.flyingAliensSoundCnt + 1;
 				PlayFlyingEnemySound ();
 			} else {
@@ -561,11 +561,11 @@ public class Enemy : ActorMonoBehaviour {
 		// The integer Random.Range excludes its upper bound, so the result is 0, 1 or 2.
 		int randomSoundIndex = Random.Range (0,3);
 		if (randomSoundIndex == 0) {
-			alienAudioObject = Singleton<SoundManager>.Instance.PlaySFX ("Flying1");
+			alienAudioObject = Singleton<SoundManager>.Instance.PlaySFX (Constants.FLYING_ALIENS_SFX1);
 		} else if (randomSoundIndex == 1) {
-			alienAudioObject = Singleton<SoundManager>.Instance.PlaySFX ("Flying2");
+			alienAudioObject = Singleton<SoundManager>.Instance.PlaySFX (Constants.FLYING_ALIENS_SFX2);
 		} else {
-			alienAudioObject = Singleton<SoundManager>.Instance.PlaySFX ("Flying3");
+			alienAudioObject = Singleton<SoundManager>.Instance.PlaySFX (Constants.FLYING_ALIENS_SFX3);
 		}
 	}
 	
@@ -596,7 +596,7 @@ public class Enemy : ActorMonoBehaviour {
 	}
 	
 	IEnumerator CheckForPlayFlyingAnemySound () {
-		while (Singleton<GameManager>.Instance.flyingAliensSoundCnt > 8) { 
+		while (Singleton<GameManager>.Instance.flyingAliensSoundCnt > Constants.FLYING_ALIENS_SOUND_COUNT_THRESHOLD) { 
 			yield return null;
 		}
 		

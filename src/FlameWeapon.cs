@@ -89,7 +89,7 @@ public class FlameWeapon : Weapon {
         isFiringFlame = true;
         flameParticle.enableEmission = isFiringFlame;
 
-        fireAudioObj = Singleton<SoundManager>.Instance.PlaySFX("Flame_Loop");
+        fireAudioObj = Singleton<SoundManager>.Instance.PlaySFX(Constants.FLAME_LOOP_SFX);
     }
 
     private void StopFlameFiring() {

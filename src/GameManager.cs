@@ -265,7 +265,7 @@ public class GameManager:Singleton<GameManager>
         //Test purpose
         if (Input.GetKeyDown(KeyCode.S))
         {
-            Singleton<SoundManager>.Instance.PlaySFX( "LaserFire" );
+            Singleton<SoundManager>.Instance.PlaySFX( Constants.LASER_SFX );
         }
         
         if(Input.GetKeyDown(KeyCode.P))
@@ -835,7 +835,7 @@ public class GameManager:Singleton<GameManager>
     private void BlastWeapon(Vector3 position)
     {
         SetParticleLayer((GameObject) Instantiate( blastPrefab , position , Quaternion.identity));
-        Singleton<SoundManager>.Instance.PlaySFX( "Blast" );
+        Singleton<SoundManager>.Instance.PlaySFX( Constants.BLAST_SFX );
     }
 
     /// <summary>

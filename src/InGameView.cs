@@ -1709,7 +1709,7 @@ public class InGameView : BaseView
 			yield return 0;
 		}
 
-		Singleton<SoundManager>.Instance.PlaySFX("StarSFX");
+		Singleton<SoundManager>.Instance.PlaySFX(Constants.STAR_SFX);
 
 		starParticleSystem[starIndex].Play();
 	}

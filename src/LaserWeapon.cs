@@ -39,7 +39,7 @@ public class LaserWeapon : Weapon {
             // before it updates.
             bulletRef.target = enemy;
 
-            Singleton<SoundManager>.Instance.PlaySFX("LaserFire");
+            Singleton<SoundManager>.Instance.PlaySFX(Constants.LASER_SFX);
         }
     }
     #endregion

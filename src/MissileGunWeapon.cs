@@ -37,7 +37,7 @@ public class MissileGunWeapon : Weapon {
             // The bullet destroys itself if this target later becomes null.
             bulletRef.target = enemy;
 
-            Singleton<SoundManager>.Instance.PlaySFX("MissileFire");
+            Singleton<SoundManager>.Instance.PlaySFX(Constants.MISSILE_FIRE_SFX);
         }
     }
     #endregion

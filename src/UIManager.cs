@@ -1171,7 +1171,7 @@ public class UIManager : Singleton<UIManager>
     {
         Singleton<DataManager>.Instance.soundVolume = obj.Value;
         SoundManager.Instance.SetSoundVolume(Singleton<DataManager>.Instance.soundVolume);
-        Singleton<SoundManager>.Instance.PlaySFX("Button");
+        Singleton<SoundManager>.Instance.PlaySFX(Constants.UI_BUTTON_SFX);
     }
 
     public void OnRestorePurchase()
@@ -1427,7 +1427,7 @@ public class UIManager : Singleton<UIManager>
                     // against the later gate level.
                     if (upgradeButton.upgradeLevel.Equals(UpgradeLevel.Upgrade1))
                     {
-                        if (Singleton<DataManager>.Instance.GetLevelData(3).achievedStars == 0)
+                        if (Singleton<DataManager>.Instance.GetLevelData(Constants.LAZER_WEAPON_UP_1_LEVEL).achievedStars == 0)
                         {
                             popUpView.ShowMessage("Complete level 3 to upgrade LASER weapon to upgrade 1");
                             return;
@@ -1435,7 +1435,7 @@ public class UIManager : Singleton<UIManager>
                     }
                     else
                     {
-                        if (Singleton<DataManager>.Instance.GetLevelData(13).achievedStars == 0)
+                        if (Singleton<DataManager>.Instance.GetLevelData(Constants.LAZER_WEAPON_UP_2_LEVEL).achievedStars == 0)
                         {
                             popUpView.ShowMessage("Complete level 13 to upgrade LASER weapon to upgrade 2");
                             return;
@@ -1467,7 +1467,7 @@ public class UIManager : Singleton<UIManager>
                 {
                     if (upgradeButton.upgradeLevel.Equals(UpgradeLevel.Upgrade1))
                     {
-                        if (Singleton<DataManager>.Instance.GetLevelData(10).achievedStars == 0)
+                        if (Singleton<DataManager>.Instance.GetLevelData(Constants.FLAME_WEAPON_UP_1_LEVEL).achievedStars == 0)
                         {
                             popUpView.ShowMessage("Complete level 10 to upgrade FLAME weapon to upgrade 1");
                             return;
@@ -1475,7 +1475,7 @@ public class UIManager : Singleton<UIManager>
                     }
                     else
                     {
-                        if (Singleton<DataManager>.Instance.GetLevelData(16).achievedStars == 0)
+                        if (Singleton<DataManager>.Instance.GetLevelData(Constants.FLAME_WEAPON_UP_2_LEVEL).achievedStars == 0)
                         {
                             popUpView.ShowMessage("Complete level 16 to upgrade FLAME weapon to upgrade 2");
                             return;
@@ -1505,7 +1505,7 @@ public class UIManager : Singleton<UIManager>
                 {
                     if (upgradeButton.upgradeLevel.Equals(UpgradeLevel.Upgrade1))
                     {
-                        if (Singleton<DataManager>.Instance.GetLevelData(7).achievedStars == 0)
+                        if (Singleton<DataManager>.Instance.GetLevelData(Constants.FREEZER_WEAPON_UP_1_LEVEL).achievedStars == 0)
                         {
                             popUpView.ShowMessage("Complete level 7 to upgrade FREEZER weapon to upgrade 1");
                             return;
@@ -1513,7 +1513,7 @@ public class UIManager : Singleton<UIManager>
                     }
                     else
                     {
-                        if (Singleton<DataManager>.Instance.GetLevelData(12).achievedStars == 0)
+                        if (Singleton<DataManager>.Instance.GetLevelData(Constants.FREEZER_WEAPON_UP_2_LEVEL).achievedStars == 0)
                         {
                             popUpView.ShowMessage("Complete level 12 to upgrade FREEZER weapon to upgrade 2");
                             return;
@@ -1544,7 +1544,7 @@ public class UIManager : Singleton<UIManager>
                 {
                     if (upgradeButton.upgradeLevel.Equals(UpgradeLevel.Upgrade1))
                     {
-                        if (Singleton<DataManager>.Instance.GetLevelData(5).achievedStars == 0)
+                        if (Singleton<DataManager>.Instance.GetLevelData(Constants.MISSILE_WEAPON_UP_1_LEVEL).achievedStars == 0)
                         {
                             popUpView.ShowMessage("Complete level 5 to upgrade MISSLIE weapon to upgrade 1");
                             return;
@@ -1552,7 +1552,7 @@ public class UIManager : Singleton<UIManager>
                     }
                     else
                     {
-                        if (Singleton<DataManager>.Instance.GetLevelData(15).achievedStars == 0)
+                        if (Singleton<DataManager>.Instance.GetLevelData(Constants.MISSILE_WEAPON_UP_2_LEVEL).achievedStars == 0)
                         {
                             popUpView.ShowMessage("Complete level 15 to upgrade MISSILE weapon to upgrade 2");
                             return;
@@ -1583,7 +1583,7 @@ public class UIManager : Singleton<UIManager>
                 {
                     if (upgradeButton.upgradeLevel.Equals(UpgradeLevel.Upgrade1))
                     {
-                        if (Singleton<DataManager>.Instance.GetLevelData(8).achievedStars == 0)
+                        if (Singleton<DataManager>.Instance.GetLevelData(Constants.TANKER_WEAPON_UP_1_LEVEL).achievedStars == 0)
                         {
                             popUpView.ShowMessage("Complete level 8 to upgrade TANK weapon to upgrade 1");
                             return;
@@ -1591,7 +1591,7 @@ public class UIManager : Singleton<UIManager>
                     }
                     else
                     {
-                        if (Singleton<DataManager>.Instance.GetLevelData(18).achievedStars == 0)
+                        if (Singleton<DataManager>.Instance.GetLevelData(Constants.TANKER_WEAPON_UP_2_LEVEL).achievedStars == 0)
                         {
                             popUpView.ShowMessage("Complete level 18 to upgrade TANK weapon to upgrade 2");
                             return;
@@ -1627,7 +1627,7 @@ public class UIManager : Singleton<UIManager>
                     {
                         if (upgradeButton.upgradeLevel.Equals(UpgradeLevel.Upgrade1))
                         {
-                            if (Singleton<DataManager>.Instance.GetLevelData(11).achievedStars == 0)
+                            if (Singleton<DataManager>.Instance.GetLevelData(Constants.WAVE_WEAPON_UP_1_LEVEL).achievedStars == 0)
                             {
                                 popUpView.ShowMessage("Complete level 11 to upgrade WAVE weapon to upgrade 1");
                                 return;
@@ -1635,7 +1635,7 @@ public class UIManager : Singleton<UIManager>
                         }
                         else
                         {
-                            if (Singleton<DataManager>.Instance.GetLevelData(17).achievedStars == 0)
+                            if (Singleton<DataManager>.Instance.GetLevelData(Constants.WAVE_WEAPON_UP_2_LEVEL).achievedStars == 0)
                             {
                                 popUpView.ShowMessage("Complete level 17 to upgrade WAVE weapon to upgrade 2");
                                 return;
@@ -1759,14 +1759,14 @@ public class UIManager : Singleton<UIManager>
         string message = string.Empty;
         // The gate levels here must match those in OnUpgradeButtons: laser 3/13, freezer 7/12,
         // missile 5/15, tank 8/18, wave 11/17, flame 10/16.
-        if (!Singleton<DataManager>.Instance.GetWeaponUpgradeMessageState(WeaponType.LaserWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.LaserWeapon) + 1) && (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.LaserWeapon) + 1) == 1 && Singleton<DataManager>.Instance.GetLevelData(3).achievedStars > 0)
+        if (!Singleton<DataManager>.Instance.GetWeaponUpgradeMessageState(WeaponType.LaserWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.LaserWeapon) + 1) && (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.LaserWeapon) + 1) == 1 && Singleton<DataManager>.Instance.GetLevelData(Constants.LAZER_WEAPON_UP_1_LEVEL).achievedStars > 0)
         {
             Singleton<DataManager>.Instance.isWeaponUpgradeAvailable = true;
             Singleton<DataManager>.Instance.SetWeaponUpgradeAvailableState(WeaponType.LaserWeapon, 1, true);
             message = "Upgrade " + (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.LaserWeapon) + 1).ToString() + " is available for Laser Weapon";
             Singleton<DataManager>.Instance.SetWeaponUpgradeMessageState(WeaponType.LaserWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.LaserWeapon) + 1, true);
         }
-        else if (!Singleton<DataManager>.Instance.GetWeaponUpgradeMessageState(WeaponType.LaserWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.LaserWeapon) + 1) && (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.LaserWeapon) + 1) == 2 && Singleton<DataManager>.Instance.GetLevelData(13).achievedStars > 0)
+        else if (!Singleton<DataManager>.Instance.GetWeaponUpgradeMessageState(WeaponType.LaserWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.LaserWeapon) + 1) && (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.LaserWeapon) + 1) == 2 && Singleton<DataManager>.Instance.GetLevelData(Constants.LAZER_WEAPON_UP_2_LEVEL).achievedStars > 0)
         {
             Singleton<DataManager>.Instance.isWeaponUpgradeAvailable = true;
             Singleton<DataManager>.Instance.SetWeaponUpgradeAvailableState(WeaponType.LaserWeapon, 2, true);
@@ -1774,14 +1774,14 @@ public class UIManager : Singleton<UIManager>
             Singleton<DataManager>.Instance.SetWeaponUpgradeMessageState(WeaponType.LaserWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.LaserWeapon) + 1, true);
         }
 
-        if (!Singleton<DataManager>.Instance.GetWeaponUpgradeMessageState(WeaponType.FreezerWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.FreezerWeapon) + 1) && (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.FreezerWeapon) + 1) == 1 && Singleton<DataManager>.Instance.GetLevelData(7).achievedStars > 0)
+        if (!Singleton<DataManager>.Instance.GetWeaponUpgradeMessageState(WeaponType.FreezerWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.FreezerWeapon) + 1) && (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.FreezerWeapon) + 1) == 1 && Singleton<DataManager>.Instance.GetLevelData(Constants.FREEZER_WEAPON_UP_1_LEVEL).achievedStars > 0)
         {
             Singleton<DataManager>.Instance.isWeaponUpgradeAvailable = true;
             Singleton<DataManager>.Instance.SetWeaponUpgradeAvailableState(WeaponType.FreezerWeapon, 1, true);
             message = "Upgrade " + (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.FreezerWeapon) + 1).ToString() + " is available for Freezer Weapon";
             Singleton<DataManager>.Instance.SetWeaponUpgradeMessageState(WeaponType.FreezerWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.FreezerWeapon) + 1, true);
         }
-        else if (!Singleton<DataManager>.Instance.GetWeaponUpgradeMessageState(WeaponType.FreezerWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.FreezerWeapon) + 1) && (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.FreezerWeapon) + 1) == 2 && Singleton<DataManager>.Instance.GetLevelData(12).achievedStars > 0)
+        else if (!Singleton<DataManager>.Instance.GetWeaponUpgradeMessageState(WeaponType.FreezerWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.FreezerWeapon) + 1) && (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.FreezerWeapon) + 1) == 2 && Singleton<DataManager>.Instance.GetLevelData(Constants.FREEZER_WEAPON_UP_2_LEVEL).achievedStars > 0)
         {
             Singleton<DataManager>.Instance.isWeaponUpgradeAvailable = true;
             Singleton<DataManager>.Instance.SetWeaponUpgradeAvailableState(WeaponType.FreezerWeapon, 2, true);
@@ -1789,14 +1789,14 @@ public class UIManager : Singleton<UIManager>
             Singleton<DataManager>.Instance.SetWeaponUpgradeMessageState(WeaponType.FreezerWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.FreezerWeapon) + 1, true);
         }
 
-        if (!Singleton<DataManager>.Instance.GetWeaponUpgradeMessageState(WeaponType.MissileGunWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.MissileGunWeapon) + 1) && (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.MissileGunWeapon) + 1) == 1 && Singleton<DataManager>.Instance.GetLevelData(5).achievedStars > 0)
+        if (!Singleton<DataManager>.Instance.GetWeaponUpgradeMessageState(WeaponType.MissileGunWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.MissileGunWeapon) + 1) && (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.MissileGunWeapon) + 1) == 1 && Singleton<DataManager>.Instance.GetLevelData(Constants.MISSILE_WEAPON_UP_1_LEVEL).achievedStars > 0)
         {
             Singleton<DataManager>.Instance.isWeaponUpgradeAvailable = true;
             Singleton<DataManager>.Instance.SetWeaponUpgradeAvailableState(WeaponType.MissileGunWeapon, 1, true);
             message = "Upgrade " + (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.MissileGunWeapon) + 1).ToString() + " is available for Missile Weapon";
             Singleton<DataManager>.Instance.SetWeaponUpgradeMessageState(WeaponType.MissileGunWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.MissileGunWeapon) + 1, true);
         }
-        else if (!Singleton<DataManager>.Instance.GetWeaponUpgradeMessageState(WeaponType.MissileGunWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.MissileGunWeapon) + 1) && (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.MissileGunWeapon) + 1) == 2 && Singleton<DataManager>.Instance.GetLevelData(15).achievedStars > 0)
+        else if (!Singleton<DataManager>.Instance.GetWeaponUpgradeMessageState(WeaponType.MissileGunWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.MissileGunWeapon) + 1) && (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.MissileGunWeapon) + 1) == 2 && Singleton<DataManager>.Instance.GetLevelData(Constants.MISSILE_WEAPON_UP_2_LEVEL).achievedStars > 0)
         {
             Singleton<DataManager>.Instance.isWeaponUpgradeAvailable = true;
             Singleton<DataManager>.Instance.SetWeaponUpgradeAvailableState(WeaponType.MissileGunWeapon, 2, true);
@@ -1804,14 +1804,14 @@ public class UIManager : Singleton<UIManager>
             Singleton<DataManager>.Instance.SetWeaponUpgradeMessageState(WeaponType.MissileGunWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.MissileGunWeapon) + 1, true);
         }
 
-        if (!Singleton<DataManager>.Instance.GetWeaponUpgradeMessageState(WeaponType.TankWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.TankWeapon) + 1) && (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.TankWeapon) + 1) == 1 && Singleton<DataManager>.Instance.GetLevelData(8).achievedStars > 0)
+        if (!Singleton<DataManager>.Instance.GetWeaponUpgradeMessageState(WeaponType.TankWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.TankWeapon) + 1) && (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.TankWeapon) + 1) == 1 && Singleton<DataManager>.Instance.GetLevelData(Constants.TANKER_WEAPON_UP_1_LEVEL).achievedStars > 0)
         {
             Singleton<DataManager>.Instance.isWeaponUpgradeAvailable = true;
             Singleton<DataManager>.Instance.SetWeaponUpgradeAvailableState(WeaponType.TankWeapon, 1, true);
             message = "Upgrade " + (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.TankWeapon) + 1).ToString() + " is available for Tanker Weapon";
             Singleton<DataManager>.Instance.SetWeaponUpgradeMessageState(WeaponType.TankWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.TankWeapon) + 1, true);
         }
-        else if (!Singleton<DataManager>.Instance.GetWeaponUpgradeMessageState(WeaponType.TankWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.TankWeapon) + 1) && (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.TankWeapon) + 1) == 2 && Singleton<DataManager>.Instance.GetLevelData(18).achievedStars > 0)
+        else if (!Singleton<DataManager>.Instance.GetWeaponUpgradeMessageState(WeaponType.TankWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.TankWeapon) + 1) && (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.TankWeapon) + 1) == 2 && Singleton<DataManager>.Instance.GetLevelData(Constants.TANKER_WEAPON_UP_2_LEVEL).achievedStars > 0)
         {
             Singleton<DataManager>.Instance.isWeaponUpgradeAvailable = true;
             Singleton<DataManager>.Instance.SetWeaponUpgradeAvailableState(WeaponType.TankWeapon, 2, true);
@@ -1819,14 +1819,14 @@ public class UIManager : Singleton<UIManager>
             Singleton<DataManager>.Instance.SetWeaponUpgradeMessageState(WeaponType.TankWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.TankWeapon) + 1, true);
         }
 
-        if (!Singleton<DataManager>.Instance.GetWeaponUpgradeMessageState(WeaponType.WaveWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.WaveWeapon) + 1) && (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.WaveWeapon) + 1) == 1 && Singleton<DataManager>.Instance.GetLevelData(11).achievedStars > 0)
+        if (!Singleton<DataManager>.Instance.GetWeaponUpgradeMessageState(WeaponType.WaveWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.WaveWeapon) + 1) && (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.WaveWeapon) + 1) == 1 && Singleton<DataManager>.Instance.GetLevelData(Constants.WAVE_WEAPON_UP_1_LEVEL).achievedStars > 0)
         {
             Singleton<DataManager>.Instance.isWeaponUpgradeAvailable = true;
             Singleton<DataManager>.Instance.SetWeaponUpgradeAvailableState(WeaponType.WaveWeapon, 1, true);
             message = "Upgrade " + (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.WaveWeapon) + 1).ToString() + " is available for Wave Weapon";
             Singleton<DataManager>.Instance.SetWeaponUpgradeMessageState(WeaponType.WaveWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.WaveWeapon) + 1, true);
         }
-        else if (!Singleton<DataManager>.Instance.GetWeaponUpgradeMessageState(WeaponType.WaveWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.WaveWeapon) + 1) && (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.WaveWeapon) + 1) == 2 && Singleton<DataManager>.Instance.GetLevelData(17).achievedStars > 0)
+        else if (!Singleton<DataManager>.Instance.GetWeaponUpgradeMessageState(WeaponType.WaveWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.WaveWeapon) + 1) && (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.WaveWeapon) + 1) == 2 && Singleton<DataManager>.Instance.GetLevelData(Constants.WAVE_WEAPON_UP_2_LEVEL).achievedStars > 0)
         {
             Singleton<DataManager>.Instance.isWeaponUpgradeAvailable = true;
             Singleton<DataManager>.Instance.SetWeaponUpgradeAvailableState(WeaponType.WaveWeapon, 2, true);
@@ -1834,14 +1834,14 @@ public class UIManager : Singleton<UIManager>
             Singleton<DataManager>.Instance.SetWeaponUpgradeMessageState(WeaponType.WaveWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.WaveWeapon) + 1, true);
         }
 
-        if (!Singleton<DataManager>.Instance.GetWeaponUpgradeMessageState(WeaponType.FlameWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.FlameWeapon) + 1) && (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.FlameWeapon) + 1) == 1 && Singleton<DataManager>.Instance.GetLevelData(10).achievedStars > 0)
+        if (!Singleton<DataManager>.Instance.GetWeaponUpgradeMessageState(WeaponType.FlameWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.FlameWeapon) + 1) && (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.FlameWeapon) + 1) == 1 && Singleton<DataManager>.Instance.GetLevelData(Constants.FLAME_WEAPON_UP_1_LEVEL).achievedStars > 0)
         {
             Singleton<DataManager>.Instance.isWeaponUpgradeAvailable = true;
             Singleton<DataManager>.Instance.SetWeaponUpgradeAvailableState(WeaponType.FlameWeapon, 1, true);
             message = "Upgrade " + (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.FlameWeapon) + 1).ToString() + " is available for Flame Weapon";
             Singleton<DataManager>.Instance.SetWeaponUpgradeMessageState(WeaponType.FlameWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.FlameWeapon) + 1, true);
         }
-        else if (!Singleton<DataManager>.Instance.GetWeaponUpgradeMessageState(WeaponType.FlameWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.FlameWeapon) + 1) && (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.FlameWeapon) + 1) == 2 && Singleton<DataManager>.Instance.GetLevelData(16).achievedStars > 0)
+        else if (!Singleton<DataManager>.Instance.GetWeaponUpgradeMessageState(WeaponType.FlameWeapon, Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.FlameWeapon) + 1) && (Singleton<DataManager>.Instance.GetWeaponUpgrade(WeaponType.FlameWeapon) + 1) == 2 && Singleton<DataManager>.Instance.GetLevelData(Constants.FLAME_WEAPON_UP_2_LEVEL).achievedStars > 0)
         {
             Singleton<DataManager>.Instance.isWeaponUpgradeAvailable = true;
             Singleton<DataManager>.Instance.SetWeaponUpgradeAvailableState(WeaponType.FlameWeapon, 2, true);
@@ -2149,7 +2149,7 @@ public class UIManager : Singleton<UIManager>
     {
         inGameView.SetMoney(updatedMoney);
         inGameView.UpdateWeaponSelection();
-        if (updatedMoney <= 10.0f)
+        if (updatedMoney <= Constants.MONEY_PLUS_HIGHLIGHT_THRESHOLD)
         {
             inGameView.ToggleMoneyPlusButton(true);
         }
