@@ -45,7 +45,7 @@ public class Enemy : ActorMonoBehaviour {
 	private float firingTime;
 	private Transform bulletClone;
 	private Bullet bulletRef;
-	private Collider2D[] collider2d;
+	private Collider2D[] weaponsInRange;
 	private int freezeCount;
 	private float lastFireRate;
 	private tk2dSprite healthBackgroundSprite;
@@ -397,9 +397,9 @@ public class Enemy : ActorMonoBehaviour {
 	}
 	
 	private void ProcessFire () {
-		collider2d = CheckWeaponInRange ();
+		weaponsInRange = CheckWeaponInRange ();
 		// Speed 0, as under PowerFreeze, also stops shooting.
-		if (collider2d.Length > 0 && speed > 0) {
+		if (weaponsInRange.Length > 0 && speed > 0) {
 			if (!isFiring) {
 				isFiring = true;
 			}
@@ -407,12 +407,12 @@ public class Enemy : ActorMonoBehaviour {
 				// fireRate is the delay in seconds between shots. Example: 0.2 gives five shots
 				// per second, and a level 0 freeze raises it to 1.2.
 				firingTime = Time.time + fireRate;
-				int nextTargetIndex = Random.Range (0, collider2d.Length);
+				int nextTargetIndex = Random.Range (0, weaponsInRange.Length);
 				
 				bulletClone = PathologicalGames.PoolManager.Pools[Constants.BULLETS_POOL].Spawn(bulletPrefab.transform, thisTransform.position, thisTransform.rotation);
 				bulletRef = bulletClone.GetComponent<Bullet>();
 				bulletRef.damagePower = damagePower;
-				bulletRef.target = collider2d[nextTargetIndex].transform;
+				bulletRef.target = weaponsInRange[nextTargetIndex].transform;
 				Singleton<SoundManager>.Instance.PlaySFX (Constants.ALIEN_SHOOT);
 			}
 		} else {

@@ -236,11 +236,11 @@ public class TutorialSimple : MonoBehaviour
     {
         Weapon[] weapons = FindObjectsOfType<Weapon>();
 
-        foreach(Weapon child in weapons)
+        foreach(Weapon weapon in weapons)
         {
-            if(child.GetComponent<Health>().normalizedHealthFactor <1.0f)
+            if(weapon.GetComponent<Health>().normalizedHealthFactor <1.0f)
             {
-                return child.gameObject;
+                return weapon.gameObject;
             }
         }
         return null;

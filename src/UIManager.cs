@@ -241,12 +241,12 @@ public class UIManager : Singleton<UIManager>
     /// </summary>
     public void AddAlienRewardMoney(Transform transformInstance, float moneyToAdd)
     {
-        Transform moneyRewardPrefab = PoolManager.Pools[Constants.BULLETS_POOL].Spawn(alienRewardPrefab, transformInstance.position, Quaternion.identity);
+        Transform moneyRewardLabel = PoolManager.Pools[Constants.BULLETS_POOL].Spawn(alienRewardPrefab, transformInstance.position, Quaternion.identity);
 
         MoneyAnimationData animData;
         animData = new MoneyAnimationData();
-        animData.trans = moneyRewardPrefab;
-        animData.fromPos = moneyRewardPrefab.position;
+        animData.trans = moneyRewardLabel;
+        animData.fromPos = moneyRewardLabel.position;
         animData.toPos = inGameView.totalMoneyText.transform.position + Vector3.right * 0.6f;
         animData.speed = 0.5f;
         animData.rewardMoney = moneyToAdd;
@@ -1691,18 +1691,18 @@ public class UIManager : Singleton<UIManager>
         sellingPrice = 0.0f;
         // Without the money power, a weapon sells for half its cost, scaled by its health. With
         // the money power, it sells for full cost minus the repair price.
-        float weaponDurationEffectiveness = 0.5f;
+        float sellCostFactor = 0.5f;
 
-        float weaponHealthValue = currentTouchedWeaponHealth.normalizedHealthFactor;
-        float weaponHealthMonitorValue = 0.0f;
+        float sellHealthFactor = currentTouchedWeaponHealth.normalizedHealthFactor;
+        float repairDeductionFactor = 0.0f;
         // With the money power active, the factors below become 1. This turns the sell price into
         // cost - repairingPrice. For example, with cost 100 and health 0.6, repair = 100*0.5*0.4 =
         // 20. Normal sell = 100*0.5*0.6 = 30. Money power sell = 100 - 20 = 80.
         if (Singleton<PowerManager>.Instance.moneyPower.isActive)
         {
-            weaponDurationEffectiveness = 1.0f;
-            weaponHealthValue = 1.0f;
-            weaponHealthMonitorValue = 1.0f;
+            sellCostFactor = 1.0f;
+            sellHealthFactor = 1.0f;
+            repairDeductionFactor = 1.0f;
         }
 
         switch (weaponType)
@@ -1711,27 +1711,27 @@ public class UIManager : Singleton<UIManager>
                 // The repair price always uses the real health, even when the money power is on. A
                 // full-health weapon (factor 1) costs 0 to repair.
                 repairingPrice = Constants.LASER_WEAPON_COST * 0.5f * (1 - currentTouchedWeaponHealth.normalizedHealthFactor);
-                sellingPrice = (Constants.LASER_WEAPON_COST * weaponDurationEffectiveness) * weaponHealthValue - weaponHealthMonitorValue * repairingPrice;
+                sellingPrice = (Constants.LASER_WEAPON_COST * sellCostFactor) * sellHealthFactor - repairDeductionFactor * repairingPrice;
                 break;
             case WeaponType.FlameWeapon:
                 repairingPrice = Constants.FLAME_WEAPON_COST * 0.5f * (1 - currentTouchedWeaponHealth.normalizedHealthFactor);
-                sellingPrice = (Constants.FLAME_WEAPON_COST * weaponDurationEffectiveness) * weaponHealthValue - weaponHealthMonitorValue * repairingPrice;
+                sellingPrice = (Constants.FLAME_WEAPON_COST * sellCostFactor) * sellHealthFactor - repairDeductionFactor * repairingPrice;
                 break;
             case WeaponType.FreezerWeapon:
                 repairingPrice = Constants.FREEZER_WEAPON_COST * 0.5f * (1 - currentTouchedWeaponHealth.normalizedHealthFactor);
-                sellingPrice = (Constants.FREEZER_WEAPON_COST * weaponDurationEffectiveness) * weaponHealthValue - weaponHealthMonitorValue * repairingPrice;
+                sellingPrice = (Constants.FREEZER_WEAPON_COST * sellCostFactor) * sellHealthFactor - repairDeductionFactor * repairingPrice;
                 break;
             case WeaponType.MissileGunWeapon:
                 repairingPrice = Constants.MISSILE_WEAPON_COST * 0.5f * (1 - currentTouchedWeaponHealth.normalizedHealthFactor);
-                sellingPrice = (Constants.MISSILE_WEAPON_COST * weaponDurationEffectiveness) * weaponHealthValue - weaponHealthMonitorValue * repairingPrice;
+                sellingPrice = (Constants.MISSILE_WEAPON_COST * sellCostFactor) * sellHealthFactor - repairDeductionFactor * repairingPrice;
                 break;
             case WeaponType.TankWeapon:
                 repairingPrice = Constants.TANK_WEAPON_COST * 0.5f * (1 - currentTouchedWeaponHealth.normalizedHealthFactor);
-                sellingPrice = (Constants.TANK_WEAPON_COST * weaponDurationEffectiveness) * weaponHealthValue - weaponHealthMonitorValue * repairingPrice;
+                sellingPrice = (Constants.TANK_WEAPON_COST * sellCostFactor) * sellHealthFactor - repairDeductionFactor * repairingPrice;
                 break;
             case WeaponType.WaveWeapon:
                 repairingPrice = Constants.WAVE_WEAPON_COST * 0.5f * (1 - currentTouchedWeaponHealth.normalizedHealthFactor);
-                sellingPrice = (Constants.WAVE_WEAPON_COST * weaponDurationEffectiveness) * weaponHealthValue - weaponHealthMonitorValue * repairingPrice;
+                sellingPrice = (Constants.WAVE_WEAPON_COST * sellCostFactor) * sellHealthFactor - repairDeductionFactor * repairingPrice;
                 break;
             // For an unknown weapon type, both prices stay at 0.
             default:
@@ -1969,21 +1969,21 @@ public class UIManager : Singleton<UIManager>
     {
         float i = 0.0f;
         float rate = 1.0f / moneyRewardData.speed;
-        tk2dTextMesh spriteRenderer = moneyRewardData.trans.GetComponent<tk2dTextMesh>();
+        tk2dTextMesh rewardText = moneyRewardData.trans.GetComponent<tk2dTextMesh>();
 
         // Positive rewards show in yellow and zero or negative ones in red. The text is the same
         // in both cases.
         if (moneyRewardData.rewardMoney > 0)
         {
-            spriteRenderer.color = Constants.YELLO_COLOR;
-            spriteRenderer.text = "$" + moneyRewardData.rewardMoney.ToString();
+            rewardText.color = Constants.YELLO_COLOR;
+            rewardText.text = "$" + moneyRewardData.rewardMoney.ToString();
         }
         else
         {
-            spriteRenderer.color = Constants.RED_COLOR;
-            spriteRenderer.text = "$" + moneyRewardData.rewardMoney.ToString();
+            rewardText.color = Constants.RED_COLOR;
+            rewardText.text = "$" + moneyRewardData.rewardMoney.ToString();
         }
-        Color col = spriteRenderer.color;
+        Color col = rewardText.color;
         while (i < 1.0f)
         {
             i += Time.deltaTime * rate;
@@ -1999,7 +1999,7 @@ public class UIManager : Singleton<UIManager>
             moneyRewardData.trans.position = Vector3.Slerp(startRelCenter, endRelCenter, moneyRewardCurve.curve.Evaluate(i));
             moneyRewardData.trans.position += center;
             col.a = Mathf.Lerp(1, 0.4f, moneyRewardCurve.curve.Evaluate(i));
-            spriteRenderer.color = col;
+            rewardText.color = col;
             yield return 0;
         }
         // Despawn must use the same pool that spawned the label in AddAlienRewardMoney.

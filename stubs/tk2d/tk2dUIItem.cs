@@ -16,8 +16,8 @@ public class tk2dUIItem : MonoBehaviour
 	{
 		get
 		{
-			Collider hit = GetComponent<Collider>();
-			return enabled && gameObject.activeInHierarchy && (hit == null || hit.enabled);
+			Collider itemCollider = GetComponent<Collider>();
+			return enabled && gameObject.activeInHierarchy && (itemCollider == null || itemCollider.enabled);
 		}
 	}
 
