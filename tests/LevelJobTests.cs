@@ -3,12 +3,12 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The jobs played in a level: placing weapons, fighting waves, the end of a level, speed and pause, weapons, powers, tutorials.</summary>
+/// <summary>What a player does in a level: placing weapons, fighting waves, the end of a level, speed and pause, weapons, powers, tutorials.</summary>
 public class LevelJobTests : JobTest
 {
-	/// <summary>Job 3: a spot's menu places a weapon after the confirmation, a drag places one at once; money pays, the bar follows.</summary>
+	/// <summary>A spot's menu places a weapon after the confirmation, a drag places one at once; money pays, the bar follows.</summary>
 	[Fact]
-	public void Job03_WeaponsArePlacedFromTheSpotMenuOrByDragAndPaid()
+	public void WeaponsArePlacedFromTheSpotMenuOrByDragAndPaid()
 	{
 		SkipTutorial();
 		Run("click Play", "click Day", "click Level1", "wait 3", "click OK", "click Spot3");
@@ -30,9 +30,9 @@ public class LevelJobTests : JobTest
 		NoScriptErrors();
 	}
 
-	/// <summary>Job 4: a started wave spawns aliens, a stopped one holds, the laser's kills pay; unguarded aliens cost health.</summary>
+	/// <summary>A started wave spawns aliens, a stopped one holds, the laser's kills pay; unguarded aliens cost health.</summary>
 	[Fact]
-	public void Job04_WavesSpawnAliensThatPayWhenKilledAndCostHealthWhenTheyGetThrough()
+	public void WavesSpawnAliensThatPayWhenKilledAndCostHealthWhenTheyGetThrough()
 	{
 		Level1();
 		Assert.Contains("wave 1 of 2", Run("click StartWave", "wait 2"));
@@ -51,9 +51,9 @@ public class LevelJobTests : JobTest
 		NoScriptErrors();
 	}
 
-	/// <summary>Job 5: beaten waves win stars by health and open the next level; Next, retry and home; health 0 loses.</summary>
+	/// <summary>Beaten waves win stars by health and open the next level; Next, retry and home; health 0 loses.</summary>
 	[Fact]
-	public void Job05_AWonLevelGivesStarsAndTheNextLevelAndNoHealthLeftLoses()
+	public void AWonLevelGivesStarsAndTheNextLevelAndNoHealthLeftLoses()
 	{
 		Level1();
 		Run("drag Laser 2 0.5", "drag Laser -2 0.5");
@@ -83,9 +83,9 @@ public class LevelJobTests : JobTest
 		NoScriptErrors();
 	}
 
-	/// <summary>Job 6: the speed button speeds the fight up; the pause view holds it and Resume goes on at that speed.</summary>
+	/// <summary>The speed button speeds the fight up; the pause view holds it and Resume goes on at that speed.</summary>
 	[Fact]
-	public void Job06_AtTopSpeedTheLevelIsWonSoonerAndThePauseViewHoldsIt()
+	public void AtTopSpeedTheLevelIsWonSoonerAndThePauseViewHoldsIt()
 	{
 		Level1();
 		Run("click Speed1X", "click Speed2X", "click Speed4X");
@@ -104,9 +104,9 @@ public class LevelJobTests : JobTest
 		NoScriptErrors();
 	}
 
-	/// <summary>Job 7: a touched weapon shows its repair and sell prices; a sale waits for Yes, pays and frees the spot.</summary>
+	/// <summary>A touched weapon shows its repair and sell prices; a sale waits for Yes, pays and frees the spot.</summary>
 	[Fact]
-	public void Job07_ATouchedWeaponIsRepairedOrSoldAfterConfirming()
+	public void ATouchedWeaponIsRepairedOrSoldAfterConfirming()
 	{
 		Level1();
 		Run("click Spot1");
@@ -127,9 +127,9 @@ public class LevelJobTests : JobTest
 		NoScriptErrors();
 	}
 
-	/// <summary>Job 8: each power held is spent once used; the wave button hides while the freeze lasts; the timed powers run out or end with the level.</summary>
+	/// <summary>Each power held is spent once used; the wave button hides while the freeze lasts; the timed powers run out or end with the level.</summary>
 	[Fact]
-	public void Job08_PowersAreSpentWhenUsedAndTheTimedOnesRunOut()
+	public void PowersAreSpentWhenUsedAndTheTimedOnesRunOut()
 	{
 		ReturnWith(data =>
 		{
@@ -153,11 +153,11 @@ public class LevelJobTests : JobTest
 	}
 
 	/// <summary>
-	/// Job 17: the small tutorial from Play goes on when its Pause is cancelled, brings a weapon after each wave and
+	/// The small tutorial from Play goes on when its Pause is cancelled, brings a weapon after each wave and
 	/// ends on the main view; level 1's tips come once; the full tutorial runs in the tutorial scene on request.
 	/// </summary>
 	[Fact]
-	public void Job17_TheTutorialsTeachOnceAndTheFullOneRunsWhenAskedFor()
+	public void TheTutorialsTeachOnceAndTheFullOneRunsWhenAskedFor()
 	{
 		List<string> lines = Run("click Play", "wait 3");
 		Assert.Contains("scene: tutorial", lines);

@@ -76,12 +76,12 @@ public abstract class JobTest : GameTest
 
 }
 
-/// <summary>The jobs played in the menu: start, choosing a level, upgrades, powers, stores, unlocks, settings, social, back key, saves, ads.</summary>
+/// <summary>What a player does in the menu: start, choosing a level, upgrades, powers, stores, unlocks, settings, social, back key, saves, ads.</summary>
 public class MenuJobTests : JobTest
 {
-	/// <summary>Job 1: the managers are made once, the save is written, the menu music plays on the main view.</summary>
+	/// <summary>The managers are made once, the save is written, the menu music plays on the main view.</summary>
 	[Fact]
-	public void Job01_TheGameStartsOnTheMainViewWithItsMusicAndASave()
+	public void TheGameStartsOnTheMainViewWithItsMusicAndASave()
 	{
 		Assert.StartsWith("scene: menu   view: MainView", Shown());
 		Assert.Contains("music: AlienAttake", Shown());
@@ -94,9 +94,9 @@ public class MenuJobTests : JobTest
 		NoScriptErrors();
 	}
 
-	/// <summary>Job 2: Play, the modes with the locked ones, the level list and its groups, the level loading; the saved tutorial setting alone keeps no view away.</summary>
+	/// <summary>Play, the modes with the locked ones, the level list and its groups, the level loading; the saved tutorial setting alone keeps no view away.</summary>
 	[Fact]
-	public void Job02_PlayLeadsThroughTheModesAndTheLevelListToTheLevel()
+	public void PlayLeadsThroughTheModesAndTheLevelListToTheLevel()
 	{
 		SkipTutorial();
 		Data.tutorial = true;
@@ -119,9 +119,9 @@ public class MenuJobTests : JobTest
 		NoScriptErrors();
 	}
 
-	/// <summary>Job 9: back in the menu after a win on level 3 the upgrade view comes by itself; stars buy the laser's next step; closing it goes back.</summary>
+	/// <summary>Back in the menu after a win on level 3 the upgrade view comes by itself; stars buy the laser's next step; closing it goes back.</summary>
 	[Fact]
-	public void Job09_AWinOnLevelThreeBringsTheUpgradeViewWhereStarsUpgradeTheLaser()
+	public void AWinOnLevelThreeBringsTheUpgradeViewWhereStarsUpgradeTheLaser()
 	{
 		WinDayLevels(3);
 		Assert.Contains("UpgradePanel", OnScreen());
@@ -137,9 +137,9 @@ public class MenuJobTests : JobTest
 		NoScriptErrors();
 	}
 
-	/// <summary>Job 10: twenty stars from four wins unlock the money power on the power screen.</summary>
+	/// <summary>Twenty stars from four wins unlock the money power on the power screen.</summary>
 	[Fact]
-	public void Job10_ThePowerScreenUnlocksTheMoneyPowerForTwentyStars()
+	public void ThePowerScreenUnlocksTheMoneyPowerForTwentyStars()
 	{
 		WinDayLevels(4);
 		Assert.Equal(20, Data.totalStars);
@@ -156,9 +156,9 @@ public class MenuJobTests : JobTest
 		NoScriptErrors();
 	}
 
-	/// <summary>Job 11: the store shows its products, an unpaid purchase fails, no video ad gives no star; the in-game store pauses.</summary>
+	/// <summary>The store shows its products, an unpaid purchase fails, no video ad gives no star; the in-game store pauses.</summary>
 	[Fact]
-	public void Job11_TheStoresOpenAndAnUnpaidPurchaseFails()
+	public void TheStoresOpenAndAnUnpaidPurchaseFails()
 	{
 		SkipTutorial();
 		Run("click Play", "click Store");
@@ -186,9 +186,9 @@ public class MenuJobTests : JobTest
 		NoScriptErrors();
 	}
 
-	/// <summary>Job 12: level 12 asks to unlock levels 12-20; declining goes home, a share unlocks them.</summary>
+	/// <summary>Level 12 asks to unlock levels 12-20; declining goes home, a share unlocks them.</summary>
 	[Fact]
-	public void Job12_LevelTwelveAsksForTheUnlockThatAShareGivesAndDecliningGoesHome()
+	public void LevelTwelveAsksForTheUnlockThatAShareGivesAndDecliningGoesHome()
 	{
 		ReturnWith(data => data.SetLevelUnlock(12, true));
 		Run("click Play", "click Desert", "click Level12", "wait 1");
@@ -203,9 +203,9 @@ public class MenuJobTests : JobTest
 		NoScriptErrors();
 	}
 
-	/// <summary>Job 13: the first gift of the day is given and said (seed 8 rolls a power); a second one the same day is refused.</summary>
+	/// <summary>The first gift of the day is given and said (seed 8 rolls a power); a second one the same day is refused.</summary>
 	[Fact]
-	public void Job13_TheDailyFreeGiftIsGivenOnce()
+	public void TheDailyFreeGiftIsGivenOnce()
 	{
 		Random.seed = 8;
 		Assert.True(Popup(Run("click FreeGift"), "You have been awarded 1 "));
@@ -215,9 +215,9 @@ public class MenuJobTests : JobTest
 		NoScriptErrors();
 	}
 
-	/// <summary>Job 14: the sliders set and keep the volumes, the tutorial is switched off, help, about and more info open.</summary>
+	/// <summary>The sliders set and keep the volumes, the tutorial is switched off, help, about and more info open.</summary>
 	[Fact]
-	public void Job14_SettingsSetTheVolumesAndTheTutorialAndOpenHelpAndAbout()
+	public void SettingsSetTheVolumesAndTheTutorialAndOpenHelpAndAbout()
 	{
 		Run("click Settings", "click Options");
 		Assert.Contains("settings: music 1, sound 1, tutorial On", Shown());
@@ -236,9 +236,9 @@ public class MenuJobTests : JobTest
 		NoScriptErrors();
 	}
 
-	/// <summary>Job 15: rating gives two stars, feedback and the page like one each, once only.</summary>
+	/// <summary>Rating gives two stars, feedback and the page like one each, once only.</summary>
 	[Fact]
-	public void Job15_RateFeedbackAndLikeGiveTheirStarsOnce()
+	public void RateFeedbackAndLikeGiveTheirStarsOnce()
 	{
 		List<string> lines = Run("click RateUs", "wait 2");
 		Assert.Contains("url: https://store.example/aliensattack", lines);
@@ -253,9 +253,9 @@ public class MenuJobTests : JobTest
 		NoScriptErrors();
 	}
 
-	/// <summary>Job 16: share menu logins; achievements give stars once signed in; a posted win gives a star once per level.</summary>
+	/// <summary>Share menu logins; achievements give stars once signed in; a posted win gives a star once per level.</summary>
 	[Fact]
-	public void Job16_AchievementsAndAWinPostedOnFacebookGiveStars()
+	public void AchievementsAndAWinPostedOnFacebookGiveStars()
 	{
 		Run("click Share");
 		Assert.Contains("SharePanel", OnScreen());
@@ -277,9 +277,9 @@ public class MenuJobTests : JobTest
 		NoScriptErrors();
 	}
 
-	/// <summary>Job 18: back on the level list from a level, the back key goes back view by view to the main view, where it asks to quit; OK quits.</summary>
+	/// <summary>Back on the level list from a level, the back key goes back view by view to the main view, where it asks to quit; OK quits.</summary>
 	[Fact]
-	public void Job18_BackGoesBackViewByViewAndQuitsFromTheMainView()
+	public void BackGoesBackViewByViewAndQuitsFromTheMainView()
 	{
 		ReturnWith(data =>
 		{
@@ -300,9 +300,9 @@ public class MenuJobTests : JobTest
 		NoScriptErrors();
 	}
 
-	/// <summary>Job 19: progress stays over a restart; P wins, S plays a sound, F resets the save.</summary>
+	/// <summary>Progress stays over a restart; P wins, S plays a sound, F resets the save.</summary>
 	[Fact]
-	public void Job19_ProgressSurvivesARestartAndTheTestKeysWinSoundAndReset()
+	public void ProgressSurvivesARestartAndTheTestKeysWinSoundAndReset()
 	{
 		SkipTutorial();
 		Run("click Play", "click Day", "click Level1", "wait 3");
@@ -326,9 +326,9 @@ public class MenuJobTests : JobTest
 		NoScriptErrors();
 	}
 
-	/// <summary>Job 20: the banner shows at the level list and the pause, hides in play; a paid purchase turns ads off.</summary>
+	/// <summary>The banner shows at the level list and the pause, hides in play; a paid purchase turns ads off.</summary>
 	[Fact]
-	public void Job20_TheBannerComesAndGoesUntilAPurchaseTurnsAdsOff()
+	public void TheBannerComesAndGoesUntilAPurchaseTurnsAdsOff()
 	{
 		SkipTutorial();
 		Run("click Play", "click Day");
